@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public enum BloomScreenBlendMode  {
+	Screen = 0,
+	Add = 1,
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public enum ColorCorrectionMode {
+	Simple = 0,
+	Advanced = 1,
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[System.Serializable]
+public enum EdgeDetectMode {
+	TriangleDepthNormals = 0,
+	RobertsCrossDepthNormals = 1,
+	SobelDepth = 2,
+	SobelDepthThin = 3,
+	TriangleLuminance = 4,
+}

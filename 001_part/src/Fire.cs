@@ -1,0 +1,24 @@
+using UnityEngine;
+public class Fire : MonoBehaviour
+{
+public int fire_demage;
+public Fire()
+{
+    this.fire_demage = 30;
+}
+
+public virtual void Start()
+{
+}
+
+public virtual void OnParticleCollision(GameObject hit)
+{
+    MonoBehaviour.print((object)((Object)hit).name);
+    if ("enemy" == hit.tag)
+    {
+        hit.SendMessage("AddDemage", (object)this.fire_demage, SendMessageOptions.DontRequireReceiver);
+        hit.SendMessage("StartFire", SendMessageOptions.DontRequireReceiver);
+    }
+}
+public virtual void Main(){}
+}

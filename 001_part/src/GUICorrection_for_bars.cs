@@ -1,0 +1,43 @@
+using UnityEngine;
+public class GUICorrection_for_bars : MonoBehaviour
+{
+public float xp;
+public float yp;
+public float xs;
+public float ys;
+public bool fixedsize;
+public bool center;
+private float screenx;
+private float screeny;
+public virtual void Update()
+{
+    this.screeny = (float)(Screen.height / 10);
+    this.screenx = (float)(Screen.width / 10);
+    if (this.fixedsize)
+    {
+        ((Component)this).guiTexture.pixelInset = new Rect(this.screenx * this.xp, this.screeny * this.yp, this.screeny * this.xs, this.screeny * this.ys);
+        if (this.center)
+        {
+            ((Component)this).guiTexture.pixelInset = new Rect(this.screenx * this.xp - ((Component)this).guiTexture.pixelInset.width / 2, this.screeny * this.yp - ((Component)this).guiTexture.pixelInset.height / 2, this.screeny * this.xs, this.screeny * this.ys);
+        }
+    }
+    else
+    {
+        ((Component)this).guiTexture.pixelInset = new Rect(this.screenx * this.xp, this.screeny * this.yp, this.screenx * this.xs, this.screeny * this.ys);
+        if (this.center)
+        {
+            ((Component)this).guiTexture.pixelInset = new Rect(this.screenx * this.xp - ((Component)this).guiTexture.pixelInset.width / 2, this.screeny * this.yp - ((Component)this).guiTexture.pixelInset.height / 2, this.screenx * this.xs, this.screeny * this.ys);
+        }
+    }
+}
+
+public virtual void AddSize(float size)
+{
+    this.xs = (float)0.0240f * size;
+    if (this.xs >= 2.4f)
+    {
+        this.xs = 2.4f;
+    }
+}
+public virtual void Main(){}
+}

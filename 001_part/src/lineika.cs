@@ -1,0 +1,20 @@
+using UnityEngine;
+
+[System.Serializable]
+public class lineika : MonoBehaviour {
+  private GameObject pl;
+
+  public lineika() {
+  }
+
+  public virtual new void Awake() {
+    this.pl = GameObject.FindGameObjectWithTag("Player");
+  }
+
+  public virtual new void Update() {
+    print(Vector3.Distance(this.transform.position, this.pl.transform.position));
+  }
+
+  static public void Main() {
+  }
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+[System.Serializable]
+public class load_menu : MonoBehaviour {
+
+  public load_menu() {
+  }
+
+  public virtual new void Awake() {
+    if (!PlayerPrefs.HasKey("Tuorial")) {
+      Application.LoadLevel("tutorial");
+    }
+    else {
+      Application.LoadLevel("MainMenuMap");
+    }
+  }
+
+  public virtual new void Update() {
+  }
+
+  static public void Main() {
+  }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class tutorial_targets : MonoBehaviour 
+{
+public int targets_num;
+public GameObject tutorial;
+
+	// Use this for initialization
+	public void Start () {
+	
+	}
+	
+	public void init () 
+	{
+	}
+	// Update is called once per frame
+	public void Main () {
+		
+	}
+}
