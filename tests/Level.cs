@@ -1,0 +1,102 @@
+using System;
+using UnityEngine;
+
+// The host's part of a game level: the objects that the level's scripts look up by name and tag.
+static class Level
+{
+    public static GameObject Child(GameObject parent, string name, params Type[] types)
+    {
+        GameObject g = new GameObject(name, types);
+        if (parent != null) g.transform.parent = parent.transform;
+        return g;
+    }
+
+    static void Children(GameObject parent, Type type, params string[] names)
+    {
+        foreach (string n in names) Child(parent, n, type);
+    }
+
+    // The gamemanager that the menu starts and keeps across levels, with its windows, buttons and texts.
+    public static gamemanager Manager()
+    {
+        GameObject m = Child(null, "gamemanager", typeof(AudioSource));
+        m.tag = "manager";
+        Type tex = typeof(GUITexture), text = typeof(GUIText);
+        Children(m, tex, "pause_button", "black_splash", "loading");
+        GameObject w = Child(m, "window_win", tex);
+        Children(w, text, "kills", "headshots", "money collect", "reward for mission", "total");
+        Children(w, tex, "replay", "continue");
+        w = Child(m, "window_lose", tex);
+        Children(w, text, "money collect");
+        Children(w, tex, "replay", "continue", "reanimate");
+        Children(Child(m, "window_buy_defibrillator", tex), tex, "buy", "no_thanks");
+        Children(Child(m, "window_nogold", tex), tex, "offer", "close_button");
+        Children(Child(m, "window_wait_connect", tex), tex, "close_button");
+        w = Child(m, "window_pause", tex);
+        Children(w, text, "secvensety");
+        Children(w, tex, "min", "max", "auto_shot", "manual_shot", "autoaim", "replay", "continue", "mainmenu");
+        Children(Child(m, "window_help", tex), tex, "window", "next_help_button");
+        w = Child(m, "window_win_arena", tex);
+        Children(w, tex, "share", "GPS_button", "continue");
+        Children(w, text, "kills", "headshots", "money", "arena_total");
+        foreach (Transform t in m.transform) if (t.name.StartsWith("window")) t.gameObject.SetActive(false);
+        gamemanager gm = m.AddComponent<gamemanager>();
+        gm.need_help = false;
+        gm.weapon_equpe = new GameObject[3];
+        return gm;
+    }
+
+    // The player with its camera, bullets counter and buttons (it looks along +z), and the level's managers.
+    public static player_control Player()
+    {
+        Child(null, "instantiater").tag = "instantiater";
+        Child(null, "kills_manager").tag = "killsmanager";
+        GameObject p = Child(null, "Player", typeof(BoxCollider));
+        p.tag = "Player";
+        GameObject cam = Child(p, "Main Camera", typeof(Camera));
+        cam.tag = "MainCamera";
+        cam.transform.localPosition = new Vector3(0, 2, 0);
+        Child(p, "bullets", typeof(TextMesh));
+        Child(null, "croos_hit", typeof(GUITexture)).tag = "croos_hit";
+        GameObject gui = Child(null, "GUI");
+        gui.tag = "GUI";
+        Children(gui, typeof(GUITexture), "fire", "change_weapon", "kill_all", "max_demage", "end_level", "god_mode", "inf_bullets");
+        return p.AddComponent<player_control>();
+    }
+
+    public static GameObject Weapon(int demage)
+    {
+        return Host.Prefab(() =>
+        {
+            GameObject w = Child(null, "gun", typeof(AudioSource));
+            Child(w, "fire_privot");
+            weapon gun = w.AddComponent<weapon>();
+            gun.fire_demage = demage;
+            gun.bullets = 30;
+            gun.rays = 1;
+            gun.need_muzle = false;
+            gun.blood_eff = Child(null, "blood");
+            gun.shkvark_eff = Child(null, "shkvark");
+            return w;
+        });
+    }
+
+    // A cannibal with its body collider and the ten ragdoll bones its death pushes.
+    public static Canibal_II Enemy(Vector3 position, int health)
+    {
+        GameObject e = Child(null, "canibal", typeof(Animator), typeof(NavMeshAgent), typeof(AudioSource));
+        e.tag = "enemy_man";
+        GameObject body = Child(e, "body", typeof(BoxCollider), typeof(enemy_colliders));
+        body.tag = "enemy";
+        body.GetComponent<BoxCollider>().size = new Vector3(4, 10, 4);
+        for (int i = 0; i < 10; i++) Child(e, "bone" + i, typeof(Rigidbody), typeof(BoxCollider));
+        Canibal_II c = e.AddComponent<Canibal_II>();
+        c.health = health;
+        AudioClip[] clip = { new AudioClip() };
+        c.die_sounds = c.headshoot_sounds = c.hit_sounds = c.skream_sounds = clip;
+        c.hit_colliders = new Collider[] { body.collider };
+        c.can_trow = c.trow = false;
+        e.transform.position = position;
+        return c;
+    }
+}
