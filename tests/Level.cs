@@ -46,6 +46,19 @@ static class Level
         return gm;
     }
 
+    // Starts the manager in the menu, then loads a game level that holds the player and what build adds.
+    public static gamemanager Play(Action build, string level = "level2")
+    {
+        Host.Reset("load_menu", "MainMenuMap", "level2", "arena");
+        gamemanager gm = null;
+        Host.Scene(() => gm = Manager());
+        gm.weapon_equpe[0] = Weapon(10);
+        Host.onLoadLevel = name => { Player(); build(); };
+        Application.LoadLevel(level);
+        Host.Step(0.02f);
+        return gm;
+    }
+
     // The player with its camera, bullets counter and buttons (it looks along +z), and the level's managers.
     public static player_control Player()
     {

@@ -6,23 +6,32 @@ public class PlayerTests
     [Fact]
     public void ThePlayerShootsAnEnemyAndDiesIntoTheLoseWindow()
     {
-        Host.Reset("load_menu", "MainMenuMap", "level2");
-        gamemanager gm = null;
-        player_control player = null;
         Canibal_II enemy = null;
-        Host.Scene(() => gm = Level.Manager());
-        gm.weapon_equpe[0] = Level.Weapon(10);
-        Host.onLoadLevel = name =>
-        {
-            player = Level.Player();
-            enemy = Level.Enemy(new Vector3(0, 0, 40), 1000);
-        };
-        Application.LoadLevel("level2");
+        gamemanager gm = Level.Play(() => enemy = Level.Enemy(new Vector3(0, 0, 40), 1000));
         Host.Run(1.5f);
         Assert.True(enemy.health < 1000);
-        player.SendMessage("AddDemage", 100);
+        gm.player.SendMessage("AddDemage", 100);
         Host.Run(1.5f);
         Assert.True(gm.transform.Find("window_lose").gameObject.activeSelf);
+        Assert.Empty(Host.failures);
+    }
+
+    [Fact]
+    public void ThePlayerPicksUpMoneyAndWeapons()
+    {
+        Collider cash = null, gun = null;
+        gamemanager gm = Level.Play(() =>
+        {
+            cash = Level.Child(Level.Child(null, "money", typeof(Rigidbody)), "coin", typeof(SphereCollider), typeof(money)).collider;
+            gun = Level.Child(Level.Child(null, "pickup", typeof(Rigidbody)), "gun", typeof(SphereCollider), typeof(pickup_weapon)).collider;
+        });
+        cash.isTrigger = gun.isTrigger = true;
+        Host.Meet(cash, gm.player.collider);
+        Host.Meet(gun, gm.player.collider);
+        Host.Step(0.02f);
+        Assert.InRange(gm.money, 5, 99);
+        Assert.Null(GameObject.Find("money"));
+        Assert.Null(GameObject.Find("pickup"));
         Assert.Empty(Host.failures);
     }
 }

@@ -310,6 +310,22 @@ namespace UnityEngine
             }
         }
 
+        // Two colliders meet (there is no physics: the host's part says when): each is sent
+        // OnTrigger<phase> with the other, or OnCollision<phase> with a Collision when neither is a trigger.
+        public static void Meet(Collider a, Collider b, string phase = "Enter")
+        {
+            bool trigger = a.isTrigger || b.isTrigger;
+            Tell(a, b, trigger, phase);
+            Tell(b, a, trigger, phase);
+        }
+
+        static void Tell(Collider self, Collider other, bool trigger, string phase)
+        {
+            if (self.destroyed || !self.gameObject.activeInHierarchy) return;
+            object what = trigger ? (object)other : new Collision { collider = other, contacts = new[] { new ContactPoint { thisCollider = self, otherCollider = other, point = other.transform.position } } };
+            self.gameObject.SendMessage((trigger ? "OnTrigger" : "OnCollision") + phase, what, SendMessageOptions.DontRequireReceiver);
+        }
+
         public static void Frames(int n, float dt = 0.02f) { for (int i = 0; i < n; i++) Step(dt); }
         public static void Run(float seconds, float dt = 0.02f) { for (double end = Time.now + seconds - 1e-6; Time.now < end;) Step(dt); }
 
