@@ -43,6 +43,7 @@ static class Level
         gamemanager gm = m.AddComponent<gamemanager>();
         gm.need_help = false;
         gm.weapon_equpe = new GameObject[3];
+        gm.help_textures = new Texture[6];
         return gm;
     }
 
@@ -70,6 +71,7 @@ static class Level
         cam.tag = "MainCamera";
         cam.transform.localPosition = new Vector3(0, 2, 0);
         Child(p, "bullets", typeof(TextMesh));
+        Child(p, "way", typeof(NavMeshAgent));
         Child(null, "croos_hit", typeof(GUITexture)).tag = "croos_hit";
         GameObject gui = Child(null, "GUI");
         gui.tag = "GUI";
@@ -94,15 +96,22 @@ static class Level
         });
     }
 
-    // A cannibal with its body collider and the ten ragdoll bones its death pushes.
-    public static Canibal_II Enemy(Vector3 position, int health)
+    // A cannibal's body: its hit collider and the ten ragdoll bones its death pushes.
+    public static GameObject Body(GameObject parent, string name)
     {
-        GameObject e = Child(null, "canibal", typeof(Animator), typeof(NavMeshAgent), typeof(AudioSource));
+        GameObject e = Child(parent, name, typeof(Animator), typeof(NavMeshAgent), typeof(AudioSource));
         e.tag = "enemy_man";
         GameObject body = Child(e, "body", typeof(BoxCollider), typeof(enemy_colliders));
         body.tag = "enemy";
         body.GetComponent<BoxCollider>().size = new Vector3(4, 10, 4);
         for (int i = 0; i < 10; i++) Child(e, "bone" + i, typeof(Rigidbody), typeof(BoxCollider));
+        return e;
+    }
+
+    public static Canibal_II Enemy(Vector3 position, int health)
+    {
+        GameObject e = Body(null, "canibal");
+        GameObject body = e.transform.Find("body").gameObject;
         Canibal_II c = e.AddComponent<Canibal_II>();
         c.health = health;
         AudioClip[] clip = { new AudioClip() };

@@ -271,7 +271,7 @@ public virtual IEnumerator Dead()
         this.dead = true;
         if (this.need_do_on_dead)
         {
-            this.obj.SendMessage("doing", SendMessageOptions.DontRequireReceiver);
+            this.obj.SendMessage("Doing", SendMessageOptions.DontRequireReceiver);
         }
         ((Component)this).gameObject.tag = "Untagged";
         this.target.BroadcastMessage("IamDead", (object)((Component)this).gameObject, SendMessageOptions.DontRequireReceiver);

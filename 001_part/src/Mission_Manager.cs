@@ -148,6 +148,10 @@ public class Mission_Manager : MonoBehaviour
             o.SendMessage("Progress", SendMessageOptions.DontRequireReceiver);
         }
     }
+    //the runner escaped: the catch mission is lost
+    public void lose() {
+        manager.SendMessage("dead", false, SendMessageOptions.DontRequireReceiver);
+    }
     public void ready() {
         print("ready");
         audio.Play();

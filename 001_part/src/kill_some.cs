@@ -38,6 +38,11 @@ public class kill_some : MonoBehaviour {
     }
   }
 
+  //the runner's death reaches the mission as "Doing"
+  public virtual void Doing() {
+    IamDead();
+  }
+
   static public void Main() {
   }
 }
