@@ -44,6 +44,10 @@ static class Level
         gm.need_help = false;
         gm.weapon_equpe = new GameObject[3];
         gm.help_textures = new Texture[6];
+        gm.money_pref = Host.Prefab(() => Child(Child(null, "money", typeof(Rigidbody)), "coin", typeof(SphereCollider), typeof(money)).transform.root.gameObject);
+        gm.headshotobject = Host.Prefab(() => Child(null, "headshot"));
+        gm.doublekillbject = Host.Prefab(() => Child(null, "double kill"));
+        gm.multikillbject = Host.Prefab(() => Child(null, "multi kill"));
         return gm;
     }
 
@@ -60,11 +64,10 @@ static class Level
         return gm;
     }
 
-    // The player with its camera, bullets counter and buttons (it looks along +z), and the level's managers.
+    // The player with its camera, bullets counter and buttons (it looks along +z), and the level's instantiater.
     public static player_control Player()
     {
         Child(null, "instantiater").tag = "instantiater";
-        Child(null, "kills_manager").tag = "killsmanager";
         GameObject p = Child(null, "Player", typeof(BoxCollider));
         p.tag = "Player";
         GameObject cam = Child(p, "Main Camera", typeof(Camera));

@@ -3,17 +3,23 @@ using Xunit;
 
 public class MissionTests
 {
+    // The level's missions under their manager; only the one named is on. 
+    static GameObject Missions(string on)
+    {
+        GameObject root = Level.Child(null, "missions", typeof(AudioSource));
+        foreach (string name in new[] { "repair", "collect", "waiting", "going", "kills", "kill_some" })
+            Level.Child(root, name).SetActive(name == on);
+        Level.Child(root.transform.Find("collect").gameObject, "nums", typeof(GUIText));
+        return root.transform.Find(on).gameObject;
+    }
+
     // A level whose mission manager runs the catch mission: the runner must be killed before it escapes.
     static Canibal_II_fat Catch(out gamemanager gm)
     {
         Canibal_II_fat runner = null;
         gm = Level.Play(() =>
         {
-            GameObject root = Level.Child(null, "missions", typeof(AudioSource));
-            foreach (string name in new[] { "repair", "collect", "waiting", "going", "kills" })
-                Level.Child(root, name).SetActive(false);
-            Level.Child(root.transform.Find("collect").gameObject, "nums", typeof(GUIText));
-            GameObject mission = Level.Child(root, "kill_some");
+            GameObject mission = Missions("kill_some");
             Level.Child(mission, "bar", typeof(GUITexture));
             GameObject body = Level.Body(mission, "enemy_runer");
             body.transform.position = new Vector3(0, 0, 100);
@@ -24,7 +30,7 @@ public class MissionTests
             runner.die_sounds = runner.headshoot_sounds = runner.hit_sounds = new[] { new AudioClip() };
             runner.hit_colliders = new[] { body.transform.Find("body").collider };
             mission.AddComponent<kill_some>();
-            root.AddComponent<Mission_Manager>();
+            mission.transform.root.gameObject.AddComponent<Mission_Manager>();
         });
         return runner;
     }
@@ -52,6 +58,31 @@ public class MissionTests
         Host.Run(1.5f);
         Assert.True(gm.transform.Find("window_lose").gameObject.activeSelf);
         Assert.False(gm.transform.Find("window_win").gameObject.activeSelf);
+        Assert.Empty(Host.failures);
+    }
+
+    [Fact]
+    public void KillingEnoughEnemiesWinsTheKillsMissionAndPaysTheTally()
+    {
+        Canibal_II near = null, far = null;
+        gamemanager gm = Level.Play(() =>
+        {
+            GameObject mission = Missions("kills");
+            mission.tag = "killsmanager";
+            Level.Child(mission, "nums", typeof(GUIText));
+            mission.AddComponent<kills_manager>().need_kills = 2;
+            mission.transform.root.gameObject.AddComponent<Mission_Manager>();
+            near = Level.Enemy(new Vector3(0, 0, 30), 10);
+            near.transform.Find("body").GetComponent<enemy_colliders>().head = true;
+            far = Level.Enemy(new Vector3(0, 0, 60), 10);
+        });
+        Host.Run(3f);
+        Assert.True(near.dead && far.dead);
+        Assert.Equal(2, gm.kills);
+        Assert.Equal(1, gm.headshots);
+        Assert.Equal(10 + gm.money, PlayerPrefs.GetInt("baks"));
+        Assert.True(gm.transform.Find("window_win").gameObject.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("Mission"));
         Assert.Empty(Host.failures);
     }
 }
