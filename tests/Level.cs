@@ -58,16 +58,20 @@ static class Level
         gamemanager gm = null;
         Host.Scene(() => gm = Manager());
         gm.weapon_equpe[0] = Weapon(10);
-        Host.onLoadLevel = name => { Player(); build(); };
+        Host.onLoadLevel = name =>
+        {
+            build();
+            if (GameObject.FindGameObjectWithTag("instantiater") == null) Child(null, "instantiater").tag = "instantiater";
+            Player();
+        };
         Application.LoadLevel(level);
         Host.Step(0.02f);
         return gm;
     }
 
-    // The player with its camera, bullets counter and buttons (it looks along +z), and the level's instantiater.
+    // The player with its camera, bullets counter and buttons (it looks along +z).
     public static player_control Player()
     {
-        Child(null, "instantiater").tag = "instantiater";
         GameObject p = Child(null, "Player", typeof(BoxCollider));
         p.tag = "Player";
         GameObject cam = Child(p, "Main Camera", typeof(Camera));

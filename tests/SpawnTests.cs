@@ -1,0 +1,43 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class SpawnTests
+{
+    [Fact]
+    public void EnemiesSpawnOnlyWhereThePlayerCannotSeeAndStopOnPause()
+    {
+        gamemanager gm = Level.Play(() =>
+        {
+            GameObject open = Level.Child(null, "open");
+            open.tag = "spawm_point";
+            open.transform.position = new Vector3(0, 0, 50);
+            GameObject hidden = Level.Child(null, "hidden");
+            hidden.tag = "spawm_point";
+            hidden.transform.position = new Vector3(100, 0, 0);
+            Level.Child(null, "wall", typeof(BoxCollider)).transform.position = new Vector3(50, 0, 0);
+            GameObject spawner = Level.Child(null, "instantiater");
+            spawner.tag = "instantiater";
+            enemy_instantiater inst = spawner.AddComponent<enemy_instantiater>();
+            inst.enemy_count = 3;
+            inst.EnemyHealth = 150;
+            GameObject enemy = Host.Prefab(() => Level.Enemy(Vector3.zero, 100).gameObject);
+            inst.enemy_prefab = Enumerable.Repeat(enemy, 5).ToArray();
+        });
+        Host.Run(0.9f);
+        Assert.NotEmpty(GameObject.FindGameObjectsWithTag("enemy_man"));
+        Assert.All(GameObject.FindGameObjectsWithTag("enemy_man"), e => Assert.Equal(100, e.transform.position.x));
+        Host.Run(4f);
+        GameObject[] enemies = GameObject.FindGameObjectsWithTag("enemy_man");
+        Assert.Equal(3, enemies.Length);
+        Assert.All(enemies, e => Assert.Equal(150, e.GetComponent<Canibal_II>().health));
+        gm.Set_Pause();
+        Object.Destroy(enemies[0]);
+        Host.Run(3f);
+        Assert.Equal(2, GameObject.FindGameObjectsWithTag("enemy_man").Length);
+        gm.Set_Play();
+        Host.Run(2f);
+        Assert.Equal(3, GameObject.FindGameObjectsWithTag("enemy_man").Length);
+        Assert.Empty(Host.failures);
+    }
+}
