@@ -16,6 +16,21 @@ static class Level
         foreach (string n in names) Child(parent, n, type);
     }
 
+    // GUITextures get no size of their own: Tap gives a button its place on the screen.
+    static void Flat(GameObject root)
+    {
+        foreach (GUITexture t in root.GetComponentsInChildren<GUITexture>()) t.transform.localScale = Vector3.zero;
+    }
+
+    static int taps;
+
+    public static void Tap(Transform button)
+    {
+        GUITexture t = button.guiTexture;
+        if (t.pixelInset.width == 0) t.pixelInset = new Rect(20 * ++taps, 0, 10, 10);
+        Host.Tap(new Vector2(t.pixelInset.x + 5, 5));
+    }
+
     // The gamemanager that the menu starts and keeps across levels, with its windows, buttons and texts.
     public static gamemanager Manager()
     {
@@ -39,11 +54,14 @@ static class Level
         w = Child(m, "window_win_arena", tex);
         Children(w, tex, "share", "GPS_button", "continue");
         Children(w, text, "kills", "headshots", "money", "arena_total");
+        Flat(m);
         foreach (Transform t in m.transform) if (t.name.StartsWith("window")) t.gameObject.SetActive(false);
         gamemanager gm = m.AddComponent<gamemanager>();
         gm.need_help = false;
         gm.weapon_equpe = new GameObject[3];
         gm.help_textures = new Texture[6];
+        gm.autoaim_on_texture = m.transform.Find("window_pause/autoaim").guiTexture.texture = new Texture();
+        gm.autoaim_off_texture = new Texture();
         gm.money_pref = Host.Prefab(() => Child(Child(null, "money", typeof(Rigidbody)), "coin", typeof(SphereCollider), typeof(money)).transform.root.gameObject);
         gm.headshotobject = Host.Prefab(() => Child(null, "headshot"));
         gm.doublekillbject = Host.Prefab(() => Child(null, "double kill"));
@@ -52,12 +70,13 @@ static class Level
     }
 
     // Starts the manager in the menu, then loads a game level that holds the player and what build adds.
-    public static gamemanager Play(Action build, string level = "level2")
+    public static gamemanager Play(Action build, string level = "level2", bool help = false)
     {
         Host.Reset("load_menu", "MainMenuMap", "level2", "arena");
         gamemanager gm = null;
         Host.Scene(() => gm = Manager());
         gm.weapon_equpe[0] = Weapon(10);
+        gm.need_help = help;
         Host.onLoadLevel = name =>
         {
             build();
@@ -83,6 +102,7 @@ static class Level
         GameObject gui = Child(null, "GUI");
         gui.tag = "GUI";
         Children(gui, typeof(GUITexture), "fire", "change_weapon", "kill_all", "max_demage", "end_level", "god_mode", "inf_bullets");
+        Flat(gui);
         return p.AddComponent<player_control>();
     }
 

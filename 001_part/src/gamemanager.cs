@@ -380,7 +380,7 @@ public class gamemanager : MonoBehaviour
 			secvensity = 0.5f;
 			PlayerPrefs.SetFloat("sec", secvensity);
 		}
-		sec_num.text = Mathf.CeilToInt(secvensity * 10).ToString();
+		sec_num.text = Mathf.RoundToInt(secvensity * 10).ToString();
 		player.SendMessage("newsec", secvensity, SendMessageOptions.DontRequireReceiver);
 	}
 	
@@ -711,7 +711,7 @@ public class gamemanager : MonoBehaviour
 				if(menu_state == "game" && pause_button.HitTest(tt[i].position) && tt[i].phase == TouchPhase.Began){
 					if(PlayerPrefs.HasKey("sec")) {secvensity=PlayerPrefs.GetFloat("sec");}
 					else {secvensity=0.5f;PlayerPrefs.SetFloat("sec",secvensity);}
-					sec_num.text=Mathf.CeilToInt(secvensity*10).ToString();
+					sec_num.text=Mathf.RoundToInt(secvensity*10).ToString();
 					player.SendMessage("newsec",secvensity,SendMessageOptions.DontRequireReceiver);
 					if(PlayerPrefs.HasKey("tupe_control"))
 						{
@@ -770,7 +770,7 @@ public class gamemanager : MonoBehaviour
 							secvensity=secvensity+0.1f;
 							if(secvensity<=1) {}
 							else secvensity=1;
-							sec_num.text=Mathf.CeilToInt(secvensity*10).ToString();
+							sec_num.text=Mathf.RoundToInt(secvensity*10).ToString();
 							PlayerPrefs.SetFloat("sec",secvensity);
 							player.SendMessage("newsec",secvensity,SendMessageOptions.DontRequireReceiver);
 						
@@ -780,7 +780,7 @@ public class gamemanager : MonoBehaviour
 							secvensity=secvensity-0.1f;
 							if(secvensity>=0.1f) {}
 							else secvensity=0.1f;
-							sec_num.text=Mathf.CeilToInt(secvensity*10).ToString();
+							sec_num.text=Mathf.RoundToInt(secvensity*10).ToString();
 							PlayerPrefs.SetFloat("sec",secvensity);
 							player.SendMessage("newsec",secvensity,SendMessageOptions.DontRequireReceiver);
 						

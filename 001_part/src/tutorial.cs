@@ -102,7 +102,7 @@ public bool gotoarrow=true;
 			print(secvensity);
 			if(secvensity>1)secvensity=1;
 			
-			sec_num.text=Mathf.CeilToInt(secvensity*10).ToString();
+			sec_num.text=Mathf.RoundToInt(secvensity*10).ToString();
 			PlayerPrefs.SetFloat("sec",secvensity);
 			player.SendMessage("newsec",secvensity,SendMessageOptions.DontRequireReceiver);}
 			if (min_sec_button.HitTest(touch.position)&&touch.phase==TouchPhase.Began)
@@ -116,7 +116,7 @@ public bool gotoarrow=true;
 			secvensity=secvensity-0.1f;
 			if(secvensity<0.1f)secvensity=0.1f;
 			print(secvensity);
-			sec_num.text=Mathf.CeilToInt(secvensity*10).ToString();
+			sec_num.text=Mathf.RoundToInt(secvensity*10).ToString();
 			PlayerPrefs.SetFloat("sec",secvensity);
 			player.SendMessage("newsec",secvensity,SendMessageOptions.DontRequireReceiver);
 			}
