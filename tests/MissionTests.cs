@@ -10,6 +10,8 @@ public class MissionTests
         foreach (string name in new[] { "repair", "collect", "waiting", "going", "kills", "kill_some" })
             Level.Child(root, name).SetActive(name == on);
         Level.Child(root.transform.Find("collect").gameObject, "nums", typeof(GUIText));
+        Level.Child(root.transform.Find("waiting").gameObject, "bar", typeof(GUITexture)).SetActive(false);
+        Level.Child(root.transform.Find("waiting").gameObject, "bar_empty", typeof(GUITexture)).SetActive(false);
         return root.transform.Find(on).gameObject;
     }
 
@@ -83,6 +85,73 @@ public class MissionTests
         Assert.Equal(10 + gm.money, PlayerPrefs.GetInt("baks"));
         Assert.True(gm.transform.Find("window_win").gameObject.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("Mission"));
+        Assert.Empty(Host.failures);
+    }
+
+    // A mission whose objectives are trigger points the player walks into, in order.
+    static gamemanager Points(string on, int count, System.Action<triggered> kind, out Collider[] points)
+    {
+        Collider[] made = new Collider[count];
+        gamemanager gm = Level.Play(() =>
+        {
+            GameObject mission = Missions(on);
+            for (int i = 0; i < count; i++)
+            {
+                GameObject point = Level.Child(mission, on + i, typeof(Rigidbody), typeof(SphereCollider));
+                made[i] = point.collider;
+                made[i].isTrigger = true;
+                triggered t = point.AddComponent<triggered>();
+                t.objects = new GameObject[0];
+                kind(t);
+            }
+            mission.transform.root.gameObject.AddComponent<Mission_Manager>();
+        });
+        points = made;
+        return gm;
+    }
+
+    [Fact]
+    public void CollectingEveryItemOrReachingEveryPointWinsItsMission()
+    {
+        Collider[] items;
+        gamemanager gm = Points("collect", 2, t => t.collect = true, out items);
+        GUIText left = GameObject.Find("nums").guiText;
+        Assert.Equal("2", left.text);
+        Host.Meet(items[0], gm.player.collider);
+        Host.Step(0.02f);
+        Assert.Equal("1", left.text);
+        Host.Meet(items[1], gm.player.collider);
+        Host.Run(1.1f);
+        Assert.Equal("win", gm.menu_state);
+
+        Collider[] way;
+        gm = Points("going", 2, t => t.going = true, out way);
+        Assert.False(way[1].gameObject.activeSelf);
+        Host.Meet(way[0], gm.player.collider);
+        Host.Step(0.02f);
+        Assert.True(way[1].gameObject.activeSelf);
+        Host.Run(1.1f);
+        Assert.NotEqual("win", gm.menu_state);
+        Host.Meet(way[1], gm.player.collider);
+        Host.Run(1.1f);
+        Assert.Equal("win", gm.menu_state);
+        Assert.Empty(Host.failures);
+    }
+
+    [Fact]
+    public void WaitingInsideThePointFillsTheBarAndWinsAndLeavingEmptiesIt()
+    {
+        Collider[] point;
+        gamemanager gm = Points("waiting", 1, t => t.wait = true, out point);
+        Host.Meet(point[0], gm.player.collider);
+        Host.Run(1.5f);
+        Host.Meet(point[0], gm.player.collider, "Exit");
+        Host.Run(2f);
+        Assert.False(GameObject.Find("bar") != null && GameObject.Find("bar").activeSelf);
+        Assert.NotEqual("win", gm.menu_state);
+        Host.Meet(point[0], gm.player.collider);
+        Host.Run(6f);
+        Assert.Equal("win", gm.menu_state);
         Assert.Empty(Host.failures);
     }
 }
