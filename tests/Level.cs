@@ -24,12 +24,14 @@ static class Level
 
     static int taps;
 
-    public static void Tap(Transform button)
+    public static Vector2 Spot(Transform button)
     {
         GUITexture t = button.guiTexture;
         if (t.pixelInset.width == 0) t.pixelInset = new Rect(20 * ++taps, 0, 10, 10);
-        Host.Tap(new Vector2(t.pixelInset.x + 5, 5));
+        return new Vector2(t.pixelInset.x + 5, 5);
     }
+
+    public static void Tap(Transform button) { Host.Tap(Spot(button)); }
 
     // The gamemanager that the menu starts and keeps across levels, with its windows, buttons and texts.
     public static gamemanager Manager()
@@ -93,7 +95,8 @@ static class Level
     {
         GameObject p = Child(null, "Player", typeof(BoxCollider));
         p.tag = "Player";
-        GameObject cam = Child(p, "Main Camera", typeof(Camera));
+        GameObject cam = Child(p, "Main Camera", typeof(Camera), typeof(SphereCollider), typeof(autoaim));
+        cam.collider.isTrigger = true;
         cam.tag = "MainCamera";
         cam.transform.localPosition = new Vector3(0, 2, 0);
         Child(p, "bullets", typeof(TextMesh));
@@ -101,7 +104,7 @@ static class Level
         Child(null, "croos_hit", typeof(GUITexture)).tag = "croos_hit";
         GameObject gui = Child(null, "GUI");
         gui.tag = "GUI";
-        Children(gui, typeof(GUITexture), "fire", "change_weapon", "kill_all", "max_demage", "end_level", "god_mode", "inf_bullets");
+        Children(gui, typeof(GUITexture), "fire", "change_weapon", "kill_all", "max_demage", "end_level", "god_mode", "inf_bullets", "autoaim");
         Flat(gui);
         return p.AddComponent<player_control>();
     }
