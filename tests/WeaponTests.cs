@@ -22,4 +22,33 @@ public class WeaponTests
         Assert.True(enemy.health < 1000);
         Assert.Empty(Host.failures);
     }
+
+    [Fact]
+    public void AnEmptyWeaponReloadsAndAnElectroGunShocksTheEnemy()
+    {
+        Canibal_II enemy = null;
+        gamemanager gm = Level.Play(() => enemy = Level.Enemy(new Vector3(0, 0, 40), 100000));
+        gm.weapon_equpe[0].GetComponent<weapon>().bullets = 3;
+        Host.Run(0.55f);
+        weapon gun = Camera.main.GetComponentInChildren<weapon>();
+        bool emptied = false;
+        for (int i = 0; i < 100 && !(emptied && gun.bullets == 3); i++)
+        {
+            Host.Step(0.02f);
+            emptied |= gun.bullets == 0;
+        }
+        Assert.True(emptied);
+        Assert.Equal(3, gun.bullets);
+        Host.Step(0.02f);
+        Assert.Equal("3", gm.player.transform.Find("bullets").GetComponent<TextMesh>().text);
+
+        gm = Level.Play(() => enemy = Level.Enemy(new Vector3(0, 0, 40), 100000));
+        Level.Child(gm.player, "lightning", typeof(LineRenderer));
+        weapon electro = gm.weapon_equpe[0].GetComponent<weapon>();
+        electro.electrogun = true;
+        Host.Run(1f);
+        Assert.True(enemy.health < 100000);
+        Assert.Equal(6f, enemy.index_anim);
+        Assert.Empty(Host.failures);
+    }
 }
