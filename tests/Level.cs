@@ -142,6 +142,7 @@ static class Level
     {
         GameObject e = Body(null, "canibal");
         GameObject body = e.transform.Find("body").gameObject;
+        e.GetComponent<NavMeshAgent>().speed = 0;
         Canibal_II c = e.AddComponent<Canibal_II>();
         c.health = health;
         AudioClip[] clip = { new AudioClip() };

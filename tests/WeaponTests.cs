@@ -7,7 +7,7 @@ public class WeaponTests
     public void InManualControlAutoaimTurnsTheShotsOntoTheEnemyInTheCentre()
     {
         Canibal_II enemy = null;
-        gamemanager gm = Level.Play(() => enemy = Level.Enemy(new Vector3(3, 0, 60), 1000));
+        gamemanager gm = Level.Play(() => enemy = Level.Enemy(new Vector3(6, 0, 120), 1000));
         Transform pause = gm.transform.Find("window_pause");
         Host.Run(0.6f);
         Level.Tap(gm.transform.Find("pause_button"));
