@@ -48,4 +48,20 @@ public class LevelFlowTests
         Assert.Equal(100, player.health);
         Assert.Empty(Host.failures);
     }
+
+    [Fact]
+    public void DeathInTheArenaCountsUpTheArenaResult()
+    {
+        gamemanager gm = Level.Play(() => { }, "arena");
+        gm.kills = 3;
+        gm.headshots = 1;
+        gm.player.SendMessage("AddDemage", 100);
+        Host.Run(4f);
+        Transform result = gm.transform.Find("window_win_arena");
+        Assert.True(result.gameObject.activeSelf);
+        Assert.False(gm.transform.Find("window_lose").gameObject.activeSelf);
+        Assert.EndsWith(" 3", result.Find("kills").guiText.text);
+        Assert.EndsWith(" 25", result.Find("arena_total").guiText.text);
+        Assert.Empty(Host.failures);
+    }
 }
