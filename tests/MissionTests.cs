@@ -10,8 +10,11 @@ public class MissionTests
         foreach (string name in new[] { "repair", "collect", "waiting", "going", "kills", "kill_some" })
             Level.Child(root, name).SetActive(name == on);
         Level.Child(root.transform.Find("collect").gameObject, "nums", typeof(GUIText));
-        Level.Child(root.transform.Find("waiting").gameObject, "bar", typeof(GUITexture)).SetActive(false);
-        Level.Child(root.transform.Find("waiting").gameObject, "bar_empty", typeof(GUITexture)).SetActive(false);
+        foreach (string waits in new[] { "waiting", "repair" })
+        {
+            Level.Child(root.transform.Find(waits).gameObject, "bar", typeof(GUITexture)).SetActive(false);
+            Level.Child(root.transform.Find(waits).gameObject, "bar_empty", typeof(GUITexture)).SetActive(false);
+        }
         return root.transform.Find(on).gameObject;
     }
 
@@ -151,6 +154,35 @@ public class MissionTests
         Assert.NotEqual("win", gm.menu_state);
         Host.Meet(point[0], gm.player.collider);
         Host.Run(6f);
+        Assert.Equal("win", gm.menu_state);
+        Assert.Empty(Host.failures);
+    }
+
+    [Fact]
+    public void RepairingEachMachineInTurnStartsItAndWinsTheRepairMission()
+    {
+        fan_doing[] fans = new fan_doing[2];
+        int made = 0;
+        Collider[] machines;
+        gamemanager gm = Points("repair", 2, t =>
+        {
+            t.wait = t.need_ready = true;
+            GameObject fan = Level.Child(Level.Child(null, "machine", typeof(ParticleEmitter)), "fan", typeof(AudioSource));
+            Level.Child(fan, "light");
+            Level.Child(fan, "rays");
+            fans[made] = fan.AddComponent<fan_doing>();
+            fans[made++].fan_start_sound = new AudioClip();
+            t.objects = new[] { fan };
+        }, out machines);
+        Assert.False(machines[1].gameObject.activeSelf);
+        Host.Meet(machines[0], gm.player.collider);
+        Host.Run(5f);
+        Assert.True(fans[0].rotationSpeed.x > 0);
+        Assert.True(machines[1].gameObject.activeSelf);
+        Assert.NotEqual("win", gm.menu_state);
+        Host.Meet(machines[1], gm.player.collider);
+        Host.Run(6f);
+        Assert.True(fans[1].rotationSpeed.x > 0);
         Assert.Equal("win", gm.menu_state);
         Assert.Empty(Host.failures);
     }
