@@ -51,4 +51,35 @@ public class WeaponTests
         Assert.Equal(6f, enemy.index_anim);
         Assert.Empty(Host.failures);
     }
+
+    // The flame thrower burns what its flame touches; the plasma gun leaves a skeleton.
+    [Fact]
+    public void FlameSetsTheEnemyOnFireAndPlasmaTurnsItToBones()
+    {
+        foreach (bool plazma in new[] { false, true })
+        {
+            Canibal_II enemy = null;
+            gamemanager gm = Level.Play(() =>
+            {
+                enemy = Level.Enemy(new Vector3(0, 0, 40), 1000);
+                enemy.fire_particles = Host.Prefab(() => Level.Child(null, "fire", typeof(ParticleEmitter)));
+                enemy.skelet = Host.Prefab(() => Level.Child(null, "skeleton"));
+                GameObject spawn = Level.Child(null, "spawn");
+                spawn.tag = "spawm_point";
+                spawn.transform.position = new Vector3(0, 0, 45);
+            });
+            Level.Child(gm.player, "flame", typeof(ParticleEmitter));
+            weapon flamer = gm.weapon_equpe[0].GetComponent<weapon>();
+            flamer.firegun = true;
+            flamer.plazma = plazma;
+            flamer.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+            Host.Run(0.6f);
+            Collider flame = Camera.main.GetComponentInChildren<weapon>().collider;
+            Host.Meet(flame, enemy.transform.Find("body").collider, "Stay");
+            Host.Run(4f);
+            if (plazma) Assert.True(enemy == null && GameObject.Find("skeleton(Clone)") != null);
+            else Assert.True(enemy.dead && gm.kills == 1);
+            Assert.Empty(Host.failures);
+        }
+    }
 }
