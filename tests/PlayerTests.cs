@@ -34,4 +34,28 @@ public class PlayerTests
         Assert.Null(GameObject.Find("pickup"));
         Assert.Empty(Host.failures);
     }
+
+    [Fact]
+    public void TheKillAllPerkKillsEveryEnemyAtOnceForADoubleKill()
+    {
+        Canibal_II left = null, right = null;
+        gamemanager gm = Level.Play(() =>
+        {
+            left = Level.Enemy(new Vector3(-60, 0, 0), 100);
+            right = Level.Enemy(new Vector3(60, 0, 0), 100);
+        });
+        gm.perks_kill_all = 1;
+        PlayerPrefs.SetInt("perc2", 1);
+        Host.Run(0.6f);
+        Transform perk = GameObject.Find("GUI").transform.Find("kill_all");
+        Assert.True(perk.gameObject.activeSelf);
+        Level.Tap(perk);
+        Host.Run(0.1f);
+        Assert.True(left.dead && right.dead);
+        Assert.Equal(2, gm.kills);
+        Assert.NotNull(GameObject.Find("double kill(Clone)"));
+        Assert.Equal(0, PlayerPrefs.GetInt("perc2"));
+        Assert.False(perk.gameObject.activeSelf);
+        Assert.Empty(Host.failures);
+    }
 }
