@@ -92,7 +92,7 @@ public class mainmenu : MonoBehaviour {
       this.start.gameObject.SetActive(true);
       this.levels.gameObject.SetActive(false);
     }
-    if (((this.menu_state == "first") && Input.GetKey(KeyCode.Escape))) {
+    else if (((this.menu_state == "first") && Input.GetKey(KeyCode.Escape))) {
       Application.Quit();
     }
   }
