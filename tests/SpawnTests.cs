@@ -40,4 +40,31 @@ public class SpawnTests
         Assert.Equal(3, GameObject.FindGameObjectsWithTag("enemy_man").Length);
         Assert.Empty(Host.failures);
     }
+
+    [Fact]
+    public void ArenaWavesRaiseTheEnemiesHealthSpeedAndCount()
+    {
+        enemy_instantiater inst = null;
+        Level.Play(() =>
+        {
+            GameObject hidden = Level.Child(null, "hidden");
+            hidden.tag = "spawm_point";
+            hidden.transform.position = new Vector3(100, 0, 0);
+            Level.Child(null, "wall", typeof(BoxCollider)).transform.position = new Vector3(50, 0, 0);
+            GameObject spawner = Level.Child(null, "instantiater");
+            spawner.tag = "instantiater";
+            inst = spawner.AddComponent<enemy_instantiater>();
+            GameObject enemy = Host.Prefab(() => Level.Enemy(Vector3.zero, 100).gameObject);
+            inst.enemy_prefab = Enumerable.Repeat(enemy, 5).ToArray();
+        }, "arena");
+        Host.Run(1f);
+        Assert.Equal(4, inst.enemy_count);
+        Assert.Equal(100, inst.EnemyHealth);
+        Host.Run(400f, 0.5f);
+        Assert.Equal(5, inst.enemy_count);
+        Assert.Equal(270, inst.EnemyHealth);
+        Assert.Equal(40, inst.EnemySpeed);
+        Assert.Equal(5, GameObject.FindGameObjectsWithTag("enemy_man").Length);
+        Assert.Empty(Host.failures);
+    }
 }
