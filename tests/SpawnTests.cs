@@ -4,25 +4,36 @@ using Xunit;
 
 public class SpawnTests
 {
+    static GameObject Point(string name, Vector3 position)
+    {
+        GameObject point = Level.Child(null, name);
+        point.tag = "spawm_point";
+        point.transform.position = position;
+        return point;
+    }
+
+    // A spawner with one spawn point hidden from the player behind a wall.
+    static enemy_instantiater Spawner()
+    {
+        Point("hidden", new Vector3(100, 0, 0));
+        Level.Child(null, "wall", typeof(BoxCollider)).transform.position = new Vector3(50, 0, 0);
+        GameObject spawner = Level.Child(null, "instantiater");
+        spawner.tag = "instantiater";
+        enemy_instantiater inst = spawner.AddComponent<enemy_instantiater>();
+        GameObject enemy = Host.Prefab(() => Level.Enemy(Vector3.zero, 100).gameObject);
+        inst.enemy_prefab = Enumerable.Repeat(enemy, 5).ToArray();
+        return inst;
+    }
+
     [Fact]
     public void EnemiesSpawnOnlyWhereThePlayerCannotSeeAndStopOnPause()
     {
         gamemanager gm = Level.Play(() =>
         {
-            GameObject open = Level.Child(null, "open");
-            open.tag = "spawm_point";
-            open.transform.position = new Vector3(0, 0, 50);
-            GameObject hidden = Level.Child(null, "hidden");
-            hidden.tag = "spawm_point";
-            hidden.transform.position = new Vector3(100, 0, 0);
-            Level.Child(null, "wall", typeof(BoxCollider)).transform.position = new Vector3(50, 0, 0);
-            GameObject spawner = Level.Child(null, "instantiater");
-            spawner.tag = "instantiater";
-            enemy_instantiater inst = spawner.AddComponent<enemy_instantiater>();
+            Point("open", new Vector3(0, 0, 50));
+            enemy_instantiater inst = Spawner();
             inst.enemy_count = 3;
             inst.EnemyHealth = 150;
-            GameObject enemy = Host.Prefab(() => Level.Enemy(Vector3.zero, 100).gameObject);
-            inst.enemy_prefab = Enumerable.Repeat(enemy, 5).ToArray();
         });
         Host.Run(0.9f);
         Assert.NotEmpty(GameObject.FindGameObjectsWithTag("enemy_man"));
@@ -45,18 +56,7 @@ public class SpawnTests
     public void ArenaWavesRaiseTheEnemiesHealthSpeedAndCount()
     {
         enemy_instantiater inst = null;
-        Level.Play(() =>
-        {
-            GameObject hidden = Level.Child(null, "hidden");
-            hidden.tag = "spawm_point";
-            hidden.transform.position = new Vector3(100, 0, 0);
-            Level.Child(null, "wall", typeof(BoxCollider)).transform.position = new Vector3(50, 0, 0);
-            GameObject spawner = Level.Child(null, "instantiater");
-            spawner.tag = "instantiater";
-            inst = spawner.AddComponent<enemy_instantiater>();
-            GameObject enemy = Host.Prefab(() => Level.Enemy(Vector3.zero, 100).gameObject);
-            inst.enemy_prefab = Enumerable.Repeat(enemy, 5).ToArray();
-        }, "arena");
+        Level.Play(() => inst = Spawner(), "arena");
         Host.Run(1f);
         Assert.Equal(4, inst.enemy_count);
         Assert.Equal(100, inst.EnemyHealth);
