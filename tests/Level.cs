@@ -11,13 +11,13 @@ static class Level
         return g;
     }
 
-    static void Children(GameObject parent, Type type, params string[] names)
+    public static void Children(GameObject parent, Type type, params string[] names)
     {
         foreach (string n in names) Child(parent, n, type);
     }
 
     // GUITextures get no size of their own: Tap gives a button its place on the screen.
-    static void Flat(GameObject root)
+    public static void Flat(GameObject root)
     {
         foreach (GUITexture t in root.GetComponentsInChildren<GUITexture>()) t.transform.localScale = Vector3.zero;
     }
