@@ -10,8 +10,8 @@ public class MapTests
     static mission_map[] missions;
 
     // The world map loaded after the start-up scene: its camera (with the map and billing scripts) looks
-    // down on an episode of three missions; the GUI holds the counters, the shop and the dialogs.
-    static gamemanager Map(Action<menu_map> set = null, params GameObject[] weapons)
+    // down on an episode of three missions; the first weapon is the starting gun; the GUI holds the counters, the shop and the dialogs.
+    static gamemanager Map(Action<menu_map> set = null, params GameObject[] bought)
     {
         Host.Reset("load_menu", "MainMenuMap", "level2", "arena");
         gamemanager gm = null;
@@ -81,9 +81,12 @@ public class MapTests
             map.offer_textures = map.persons_textures = new[] { new Texture() };
             map.rate_episode = map.offer_episode = map.end_episode = -1;
             map.bonus_money = Host.Prefab(() => Level.Child(null, "bonus", typeof(BoxCollider), typeof(map_money)));
+            map.bonus_money.tag = "bonus";
             map.bonus_money.GetComponent<map_money>().firework = Host.Prefab(() => Level.Child(null, "firework"));
-            map.weapons = weapons;
-            int n = weapons.Length;
+            map.weapons = new GameObject[bought.Length + 1];
+            map.weapons[0] = Level.Weapon(10);
+            bought.CopyTo(map.weapons, 1);
+            int n = map.weapons.Length;
             map.weapons_guis = new GameObject[n];
             map.weapons_costs = new int[n];
             map.weapons_for_gold = new bool[n];
@@ -116,7 +119,7 @@ public class MapTests
             PlayerPrefs.SetInt("MapHelp", 1);
             PlayerPrefs.SetInt("Mission", 1);
             PlayerPrefs.SetInt("Fuel", 10);
-        }, Level.Weapon(10));
+        });
         Assert.Equal(new[] { "open", "in progress", "closed" }, Array.ConvertAll(missions, m => m.renderer.material.name));
         Host.Run(0.6f);
         TapOn(missions[2]);
@@ -133,6 +136,106 @@ public class MapTests
         Assert.Equal("level2", Application.loadedLevelName);
         Assert.Equal(9, PlayerPrefs.GetInt("Fuel"));
         Assert.Equal(100, gm.cur_prize);
+        Assert.Empty(Host.failures);
+    }
+
+    static void Settled(string key, int value)
+    {
+        PlayerPrefs.SetInt("MapHelp", 1);
+        PlayerPrefs.SetInt(key, value);
+    }
+
+    [Fact]
+    public void WithoutFuelTheMapOffersAFullTankForGoldAndFuelComesBackWhenItsTimeHasCome()
+    {
+        Map(m =>
+        {
+            Settled("Year", DateTime.Now.Year + 1);
+            PlayerPrefs.SetInt("gold", 1);
+        });
+        Host.Run(0.6f);
+        TapOn(missions[0]);
+        Level.Tap(window.transform.Find("play_button"));
+        Assert.True(Window("window_notfuel").gameObject.activeSelf);
+        Host.Run(0.6f);
+        Level.Tap(Window("window_notfuel/full_tank"));
+        Assert.True(Window("window_nogold").gameObject.activeSelf);
+        Level.Tap(Window("window_nogold/close_button"));
+        Assert.Equal("nofuel", map.state);
+        PlayerPrefs.SetInt("gold", 2);
+        Host.Run(0.6f);
+        Level.Tap(Window("window_notfuel/full_tank"));
+        Assert.Equal(10, map.fuel);
+        Assert.Equal(0, PlayerPrefs.GetInt("gold"));
+        Assert.Equal("levels", map.state);
+
+        Map(m =>
+        {
+            Settled("Year", DateTime.Now.Year - 1);
+            PlayerPrefs.SetInt("Fuel", 8);
+        });
+        Host.Frames(3);
+        Assert.Equal(10, map.fuel);
+        Assert.Empty(Host.failures);
+    }
+
+    [Fact]
+    public void TappingTheDailyBonusMoneyFliesItToTheCounterForFiftyBaks()
+    {
+        Map(m => Settled("Mission", 4));
+        Host.Run(0.6f);
+        GameObject[] coins = GameObject.FindGameObjectsWithTag("bonus");
+        Assert.Equal(5, coins.Length);
+        Array.Sort(coins, (a, b) => a.transform.position.magnitude.CompareTo(b.transform.position.magnitude));
+        TapOn(coins[0].transform);
+        Host.Run(2f);
+        Assert.Equal(50, PlayerPrefs.GetInt("baks"));
+        Assert.Equal(4, GameObject.FindGameObjectsWithTag("bonus").Length);
+        Assert.Equal(DateTime.Now.Day + 1, PlayerPrefs.GetInt("Day_money"));
+        Assert.Empty(Host.failures);
+    }
+
+    [Fact]
+    public void TheMapDialogsAnswerTheirButtons()
+    {
+        Map();
+        Transform dialog = Window("dialog_main");
+        for (int i = 0; i < 4; i++)
+        {
+            Assert.True(dialog.gameObject.activeSelf);
+            Assert.Same(map.map_help_textures[i], dialog.Find("dialog_text").guiTexture.texture);
+            Level.Tap(dialog.Find("dialog_ok_button"));
+            Host.Run(0.6f);
+        }
+        Assert.False(dialog.gameObject.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("MapHelp"));
+        Host.Press(KeyCode.Escape);
+        Level.Tap(Window("window_exit_game/no_exit"));
+        Assert.False(Window("window_exit_game").gameObject.activeSelf);
+        Host.Run(0.6f);
+        Host.Press(KeyCode.Escape);
+        Level.Tap(Window("window_exit_game/yes_exit"));
+        Assert.True(Application.quit);
+
+        Map(m =>
+        {
+            Settled("Mission", 0);
+            m.rate_episode = m.rate_mission = 0;
+            missions[0].dialog = true;
+            missions[0].dialog_texture = new Texture();
+        });
+        Host.Run(0.6f);
+        Level.Tap(Window("window_rate_game/yes_rate"));
+        Assert.False(Window("window_rate_game").gameObject.activeSelf);
+        Assert.StartsWith("market://", Application.lastURL);
+        Host.Run(0.6f);
+        TapOn(missions[0]);
+        dialog = Window("dialog_main");
+        Assert.Same(missions[0].dialog_texture, dialog.Find("dialog_text").guiTexture.texture);
+        Host.Run(0.6f);
+        Level.Tap(dialog.Find("dialog_ok_button"));
+        Assert.False(dialog.gameObject.activeSelf);
+        Assert.Equal("levels", map.state);
         Assert.Empty(Host.failures);
     }
 }
