@@ -14,6 +14,9 @@ public class MapTests
     static gamemanager Map(Action<menu_map> set = null, params GameObject[] bought)
     {
         Host.Reset("load_menu", "MainMenuMap", "level2", "arena");
+        // The products as the store's console lists them.
+        foreach (string sku in new[] { "10000s", "50000s", "500000s", "1000000s", "10g", "50g", "100g", "500g", "1000g", "10000g" })
+            SA_Singleton<AndroidInAppPurchaseManager>.instance.catalog[sku] = "1 USD for " + sku;
         gamemanager gm = null;
         Host.Scene(() => gm = Level.Manager());
         Host.onLoadLevel = name =>
@@ -48,6 +51,7 @@ public class MapTests
             Level.Children(Level.Child(g, "window_exit_game", tex), tex, "yes_exit", "no_exit", "close_button");
             Level.Children(Level.Child(g, "window_get_free", tex), tex, "title", "yes", "no", "close_button");
             Level.Flat(g);
+            shop.localScale = Vector3.one;
             foreach (Transform t in gui) if (t.name.StartsWith("window") || t.name == "dialog_main" || t.name == "natif_ico") t.gameObject.SetActive(false);
             foreach (Transform t in shop) if (t.name.StartsWith("window")) t.gameObject.SetActive(false);
             window = Level.Child(null, "mission_window", tex).guiTexture;
@@ -236,6 +240,56 @@ public class MapTests
         Level.Tap(dialog.Find("dialog_ok_button"));
         Assert.False(dialog.gameObject.activeSelf);
         Assert.Equal("levels", map.state);
+        Assert.Empty(Host.failures);
+    }
+
+    static GameObject Priced(int cost, bool forGold)
+    {
+        GameObject gun = Level.Weapon(20);
+        gun.GetComponent<weapon>().weapon_cost = cost;
+        gun.GetComponent<weapon>().weapon_for_gold = forGold;
+        return gun;
+    }
+
+    // The shop's carousel: a swipe brings the next item to the middle.
+    static void Next() { Host.Swipe(new Vector2(480, 320), new Vector2(-75, 0)); }
+
+    static void Buy()
+    {
+        Host.Run(0.6f);
+        Level.Tap(shop.Find("bay_button"));
+    }
+
+    [Fact]
+    public void TheShopSellsWeaponsForBaksOrGoldAndEquipsThemInASlot()
+    {
+        gamemanager gm = Map(m =>
+        {
+            Settled("baks", 1000);
+            PlayerPrefs.SetInt("gold", 5);
+            PlayerPrefs.SetInt("gift", 0);
+        }, Priced(500, false), Priced(10, true));
+        Host.Run(0.6f);
+        Level.Tap(gui.Find("shop"));
+        Level.Tap(shop.Find("weapons_button"));
+        Host.Step(0.02f);
+        Assert.True(shop.Find("purchased").gameObject.activeSelf);
+        Next();
+        Assert.Equal("500", shop.Find("cost").guiText.text);
+        Buy();
+        Assert.Equal(500, PlayerPrefs.GetInt("baks"));
+        Assert.Equal(1, PlayerPrefs.GetInt("weapon1"));
+        Level.Tap(shop.Find("window_weapon_bay/equpe"));
+        Host.Run(0.6f);
+        Level.Tap(shop.Find("window_weapon_slot/slot_2"));
+        Assert.Same(map.weapons[1], gm.weapon_equpe[1]);
+        Assert.Equal(1, PlayerPrefs.GetInt("Weapon_slot_2"));
+        Next();
+        Buy();
+        Assert.True(Window("window_nogold").gameObject.activeSelf);
+        Assert.Equal(0, PlayerPrefs.GetInt("weapon2"));
+        Level.Tap(Window("window_nogold/close_button"));
+        Assert.Equal("shop", map.state);
         Assert.Empty(Host.failures);
     }
 }

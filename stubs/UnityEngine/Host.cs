@@ -290,9 +290,9 @@ namespace UnityEngine
             Each("LateUpdate");
             Each("OnGUI");
             Input.buttons.Clear();
+            if (pendingLevel >= 0) LoadPending();
             foreach (KeyValuePair<Object, double> d in doomed.ToList())
                 if (d.Value <= Time.now + 1e-6) { doomed.Remove(d); DestroyNow(d.Key); }
-            if (pendingLevel >= 0) LoadPending();
         }
 
         static void LoadPending()
@@ -339,6 +339,14 @@ namespace UnityEngine
         public static void Touch(Vector2 position, TouchPhase phase)
         {
             Input.current = new[] { new Touch { position = position, phase = phase, tapCount = 1 } };
+            Step(0.02f);
+        }
+        // A finger dragged by delta over one frame, then lifted for a frame.
+        public static void Swipe(Vector2 position, Vector2 delta)
+        {
+            Input.current = new[] { new Touch { position = position, deltaPosition = delta, phase = TouchPhase.Moved } };
+            Step(0.02f);
+            Input.current = new Touch[0];
             Step(0.02f);
         }
         public static void Press(KeyCode key) { Input.keys.Add(key); Step(0.02f); Input.keys.Remove(key); }
