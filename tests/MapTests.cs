@@ -240,6 +240,20 @@ public class MapTests
         Level.Tap(dialog.Find("dialog_ok_button"));
         Assert.False(dialog.gameObject.activeSelf);
         Assert.Equal("levels", map.state);
+
+        Map(m =>
+        {
+            Settled("Mission", 0);
+            m.offer_episode = m.offer_mission = 0;
+            m.gameObject.AddComponent<tapjoy>();
+            TapjoyPlugin.pendingPoints = 7;
+        });
+        int offers = TapjoyPlugin.offersShown;
+        Host.Run(0.6f);
+        Assert.Equal(7, PlayerPrefs.GetInt("gold"));
+        Level.Tap(Window("window_get_free/yes"));
+        Assert.False(Window("window_get_free").gameObject.activeSelf);
+        Assert.Equal(offers + 1, TapjoyPlugin.offersShown);
         Assert.Empty(Host.failures);
     }
 
@@ -290,6 +304,60 @@ public class MapTests
         Assert.Equal(0, PlayerPrefs.GetInt("weapon2"));
         Level.Tap(Window("window_nogold/close_button"));
         Assert.Equal("shop", map.state);
+        Assert.Empty(Host.failures);
+    }
+
+    [Fact]
+    public void TheShopGivesItsGiftSellsPerksForGoldAndSendsTheShortToTheNoMoneyWindow()
+    {
+        gamemanager gm = Map(m =>
+        {
+            Settled("gold", 5);
+            PlayerPrefs.SetInt("baks", 100);
+        }, Priced(500, false));
+        Assert.True(gui.Find("natif_ico").gameObject.activeSelf);
+        Host.Run(0.6f);
+        Level.Tap(gui.Find("shop"));
+        Assert.True(shop.Find("window_gift").gameObject.activeSelf);
+        Host.Run(0.6f);
+        Level.Tap(shop.Find("window_gift/getit_button"));
+        Assert.Equal(1, PlayerPrefs.GetInt("perc1"));
+        Assert.Equal(1, gm.reanimators);
+        Buy();
+        Assert.Equal(2, PlayerPrefs.GetInt("gold"));
+        Assert.Equal(1, PlayerPrefs.GetInt("perc0"));
+        Assert.Equal(1, gm.sheelds);
+        Buy();
+        Assert.True(Window("window_nogold").gameObject.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("perc0"));
+        Level.Tap(Window("window_nogold/close_button"));
+        Level.Tap(shop.Find("weapons_button"));
+        Next();
+        Buy();
+        Assert.True(Window("window_nomoney").gameObject.activeSelf);
+        Assert.Equal(100, PlayerPrefs.GetInt("baks"));
+        Assert.Equal("nomoney", map.state);
+        Assert.Empty(Host.failures);
+    }
+
+    [Fact]
+    public void TheMoneyTabShowsTheStorePricesAndAnUnpaidPackCreditsNothing()
+    {
+        Map(m =>
+        {
+            Settled("gift", 0);
+            m.moneys = new[] { Host.Prefab(() => Level.Child(null, "free_g", typeof(GUITexture), typeof(GUICorrection))), m.moneys[0] };
+            m.moneys_gui = new GameObject[2];
+        });
+        Host.Run(0.6f);
+        Level.Tap(gui.Find("$+"));
+        Assert.False(shop.Find("window_wait_connect").gameObject.activeSelf);
+        Assert.True(shop.Find("money").gameObject.activeSelf);
+        Next();
+        Assert.Equal("1 USD for 10000s", shop.Find("cost").guiText.text);
+        Buy();
+        Assert.Equal("Product Purchase Failed", AndroidMessage.shown[AndroidMessage.shown.Count - 1]);
+        Assert.Equal(0, PlayerPrefs.GetInt("baks"));
         Assert.Empty(Host.failures);
     }
 }
