@@ -74,7 +74,7 @@ static class Level
     // Starts the manager in the menu, then loads a game level that holds the player and what build adds.
     public static gamemanager Play(Action build, string level = "level2", bool help = false)
     {
-        Host.Reset("load_menu", "MainMenuMap", "level2", "arena");
+        Host.Reset("load_menu", "MainMenuMap", "level2", "arena", "tutorial");
         gamemanager gm = null;
         Host.Scene(() => gm = Manager());
         gm.weapon_equpe[0] = Weapon(10);

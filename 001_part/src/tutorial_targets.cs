@@ -12,6 +12,7 @@ public GameObject tutorial;
 	
 	public void init () 
 	{
+	BroadcastMessage("Init",SendMessageOptions.DontRequireReceiver);
 	}
 	// Update is called once per frame
 	public void Main () {
