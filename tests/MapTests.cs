@@ -26,7 +26,7 @@ public class MapTests
             GameObject g = Level.Child(null, "GUI");
             g.tag = "GUI";
             gui = g.transform;
-            Level.Children(g, tex, "fuel", "fuel_red", "shop", "loading", "natif_ico", "G+", "$+", "share");
+            Level.Children(g, tex, "fuel", "fuel_red", "shop", "loading", "natif_ico", "G+", "$+", "share", "share_screen");
             Level.Children(g, text, "G_nums", "$_nums");
             GameObject w = Level.Child(g, "window_notfuel", tex);
             Level.Children(w, text, "time");
@@ -52,7 +52,7 @@ public class MapTests
             Level.Children(Level.Child(g, "window_get_free", tex), tex, "title", "yes", "no", "close_button");
             Level.Flat(g);
             shop.localScale = Vector3.one;
-            foreach (Transform t in gui) if (t.name.StartsWith("window") || t.name == "dialog_main" || t.name == "natif_ico") t.gameObject.SetActive(false);
+            foreach (Transform t in gui) if (t.name.StartsWith("window") || t.name == "dialog_main" || t.name == "natif_ico" || t.name == "share_screen") t.gameObject.SetActive(false);
             foreach (Transform t in shop) if (t.name.StartsWith("window")) t.gameObject.SetActive(false);
             window = Level.Child(null, "mission_window", tex).guiTexture;
             window.tag = "mission_window";
@@ -73,7 +73,7 @@ public class MapTests
                 missions[i].level = 2;
             }
 
-            GameObject cam = Level.Child(null, "Main Camera", typeof(Camera), typeof(AudioSource), typeof(My_Billing));
+            GameObject cam = Level.Child(null, "Main Camera", typeof(Camera), typeof(AudioSource), typeof(My_Billing), typeof(shareMap));
             cam.tag = "MainCamera";
             cam.transform.position = new Vector3(0, 20, 0);
             cam.transform.rotation = Quaternion.Euler(90, 0, 0);
@@ -254,6 +254,13 @@ public class MapTests
         Level.Tap(Window("window_get_free/yes"));
         Assert.False(Window("window_get_free").gameObject.activeSelf);
         Assert.Equal(offers + 1, TapjoyPlugin.offersShown);
+        Host.Run(0.6f);
+        Level.Tap(gui.Find("share"));
+        Assert.True(gui.Find("share_screen").gameObject.activeSelf);
+        AndroidSocialGate.image = null;
+        Host.Run(1.1f);
+        Assert.NotNull(AndroidSocialGate.image);
+        Assert.False(gui.Find("share_screen").gameObject.activeSelf);
         Assert.Empty(Host.failures);
     }
 

@@ -103,13 +103,13 @@ public class ArenaGPS : MonoBehaviour {
 	}
 	
 	void OnScoreSubmited(GP_GamesResult result) {
-		if (result.leaderboardId ==  "YOUR_LEADERBOARD_ID_A") {
+		if (result.leaderboardId ==  LEADERBOARD_arena) {
 			scoreCheck --;
 		}
-		if (result.leaderboardId ==  "YOUR_LEADERBOARD_ID_B") {
+		if (result.leaderboardId ==  LEADERBOARD_kills) {
 			scoreCheck --;
 		}
-		if (result.leaderboardId ==  "YOUR_LEADERBOARD_ID_C") {
+		if (result.leaderboardId ==  LEADERBOARD_headshots) {
 			scoreCheck --;
 		}
 		if (scoreCheck == 0) {

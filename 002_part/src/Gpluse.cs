@@ -6,6 +6,10 @@ public class Gpluse : MonoBehaviour {
 	private AN_PlusButton b;
 	private string PlusUrl = "market://details?id=com.ixvitor.caniballs";
 	
+	void Start () {
+		CreateG ();
+	}
+	
 	private  void CreateG()
 	{		
 		b = new AN_PlusButton(PlusUrl, AN_PlusBtnSize.SIZE_SMALL, AN_PlusBtnAnnotation.ANNOTATION_INLINE);

@@ -85,7 +85,7 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
     public void SubmitScore(string leaderboardId, long score)
     {
         scores[leaderboardId] = score;
-        ActionSoreSubmited(new GP_GamesResult(leaderboardId));
+        Host.answers.Add(() => ActionSoreSubmited(new GP_GamesResult(leaderboardId)));
     }
     public void IncrementAchievementById(string achievementId, int steps)
     {

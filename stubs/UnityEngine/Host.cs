@@ -15,6 +15,8 @@ namespace UnityEngine
         // Builds the objects of the level that is loaded (the scenes are not part of the scripts).
         public static Action<string> onLoadLevel;
         public static readonly List<Exception> failures = new List<Exception>();
+        // What outside services answer comes in at the start of the next frame, as from the network.
+        public static readonly List<Action> answers = new List<Action>();
         public static int frame;
         internal static int pendingLevel = -1, prefabDepth;
         static int loading;
@@ -26,7 +28,7 @@ namespace UnityEngine
         {
             levels = levelNames;
             onLoadLevel = null;
-            all.Clear(); routines.Clear(); doomed.Clear(); failures.Clear();
+            all.Clear(); routines.Clear(); doomed.Clear(); failures.Clear(); answers.Clear();
             frame = 0; pendingLevel = -1; prefabDepth = 0; loading = 0;
             Time.now = 0; Time.timeScale = 1; Application.level = 0; Application.quit = false;
             PlayerPrefs.values.Clear(); Input.current = new Touch[0]; Input.keys.Clear(); Input.buttons.Clear();
@@ -187,7 +189,8 @@ namespace UnityEngine
         {
             if (o.destroyed) return;
             GameObject g = o as GameObject;
-            if (g == null) { Remove((Component)o); return; }
+            if (o is Component) { Remove((Component)o); return; }
+            if (g == null) { o.destroyed = true; return; }
             foreach (Transform t in g.transform.Tree().Reverse().ToList())
             {
                 foreach (Component c in t.gameObject.components.Skip(1).ToList()) Remove(c);
@@ -273,6 +276,7 @@ namespace UnityEngine
             frame++;
             Time.deltaTime = dt * Time.timeScale;
             Time.now += Time.deltaTime;
+            foreach (Action answer in answers.ToList()) { answers.Remove(answer); answer(); }
             foreach (MonoBehaviour mb in Running())
                 if (!mb.started) { mb.started = true; Call(mb, "Start"); }
             Each("FixedUpdate");
