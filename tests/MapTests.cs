@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -365,6 +366,12 @@ public class MapTests
         Buy();
         Assert.Equal("Product Purchase Failed", AndroidMessage.shown[AndroidMessage.shown.Count - 1]);
         Assert.Equal(0, PlayerPrefs.GetInt("baks"));
+        // Only a paid answer, which the test gives in the store's place, credits the pack.
+        BillingResult paid = new BillingResult(BillingResult.BILLING_RESPONSE_RESULT_OK, "paid");
+        paid.purchase = new GooglePurchaseTemplate { SKU = "50g" };
+        SA_Singleton<AndroidInAppPurchaseManager>.instance.dispatch("on_product_purchased", paid);
+        Assert.Equal(50, PlayerPrefs.GetInt("gold"));
+        Assert.Equal("50g", SA_Singleton<AndroidInAppPurchaseManager>.instance.consumed.Last());
         Assert.Empty(Host.failures);
     }
 }
