@@ -186,4 +186,32 @@ public class MissionTests
         Assert.Equal("win", gm.menu_state);
         Assert.Empty(Host.failures);
     }
+
+    [Fact]
+    public void TheMissionTimerCountsDownOnlyInPlayAndItsEndWinsTheMission()
+    {
+        GUIText clock = null;
+        gamemanager gm = Level.Play(() =>
+        {
+            GameObject mission = Missions("kills");
+            mission.tag = "killsmanager";
+            Level.Child(mission, "nums", typeof(GUIText));
+            mission.AddComponent<kills_manager>().need_kills = 5;
+            GameObject timer = Level.Child(mission, "time_limit");
+            clock = Level.Child(timer, "timer", typeof(GUIText)).guiText;
+            timer.AddComponent<ff>().sec = 3;
+            mission.transform.root.gameObject.AddComponent<Mission_Manager>();
+        });
+        Host.Run(0.5f);
+        Assert.Equal("0 : 2", clock.text);
+        Level.Tap(gm.transform.Find("pause_button"));
+        Host.Run(2f);
+        Assert.Equal("0 : 2", clock.text);
+        Level.Tap(gm.transform.Find("window_pause/continue"));
+        Host.Run(2f);
+        Assert.Equal("0 : 0", clock.text);
+        Host.Run(1.1f);
+        Assert.Equal("win", gm.menu_state);
+        Assert.Empty(Host.failures);
+    }
 }
