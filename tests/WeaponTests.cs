@@ -82,4 +82,32 @@ public class WeaponTests
             Assert.Empty(Host.failures);
         }
     }
+
+    [Fact]
+    public void AShotGasBalloonSpoutsFlameThatBurnsTheEnemiesItReaches()
+    {
+        Canibal_II enemy = null;
+        fire_gas_balon balloon = null;
+        gamemanager gm = Level.Play(() =>
+        {
+            enemy = Level.Enemy(new Vector3(0, 0, 40), 100);
+            enemy.fire_particles = Host.Prefab(() => Level.Child(null, "fire", typeof(ParticleEmitter)));
+            Level.Child(null, "spawn").tag = "spawm_point";
+            balloon = Level.Child(null, "balloon", typeof(Rigidbody), typeof(fire_gas_balon)).GetComponent<fire_gas_balon>();
+            Level.Child(balloon.gameObject, "flame", typeof(ParticleEmitter), typeof(Fire));
+        });
+        balloon.SendMessage("AddDemage", 20);
+        Assert.False(balloon.flame.particleEmitter.emit);
+        balloon.SendMessage("AddDemage", 10);
+        Assert.True(balloon.flame.particleEmitter.emit);
+        // The engine reports the flame's particles reaching the enemy's body.
+        balloon.flame.SendMessage("OnParticleCollision", enemy.transform.Find("body").gameObject);
+        Host.Run(0.3f);
+        Assert.Equal(40, enemy.health);
+        Assert.NotNull(GameObject.Find("fire(Clone)"));
+        Host.Run(3.5f);
+        Assert.True(enemy.dead);
+        Assert.Equal(1, gm.kills);
+        Assert.Empty(Host.failures);
+    }
 }

@@ -17,7 +17,7 @@ public virtual void OnParticleCollision(GameObject hit)
     if ("enemy" == hit.tag)
     {
         hit.SendMessage("AddDemage", (object)this.fire_demage, SendMessageOptions.DontRequireReceiver);
-        hit.SendMessage("StartFire", SendMessageOptions.DontRequireReceiver);
+        hit.SendMessage("StartFire", (object)this.fire_demage, SendMessageOptions.DontRequireReceiver);
     }
 }
 public virtual void Main(){}
