@@ -46,8 +46,11 @@ public class MissionTests
         gamemanager gm;
         Canibal_II_fat runner = Catch(out gm);
         Host.Run(0.6f);
-        runner.SendMessage("AddDemageRoot", 100);
+        enemy_colliders head = runner.transform.Find("body").GetComponent<enemy_colliders>();
+        head.head = true;
+        head.SendMessage("AddDemage", 100f);
         Host.Run(1.5f);
+        Assert.Equal(1, gm.headshots);
         Assert.True(gm.transform.Find("window_win").gameObject.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("Mission"));
         Assert.Empty(Host.failures);
@@ -213,5 +216,33 @@ public class MissionTests
         Host.Run(1.1f);
         Assert.Equal("win", gm.menu_state);
         Assert.Empty(Host.failures);
+    }
+
+    [Fact]
+    public void TheTreasureDropsGoldAroundItselfOrMoneyAroundTheLevel()
+    {
+        foreach (bool gold in new[] { true, false })
+        {
+            Host.Reset();
+            Host.Scene(() =>
+            {
+                inst_gold drop = Level.Child(null, "treasure", typeof(inst_gold)).GetComponent<inst_gold>();
+                drop.transform.position = new Vector3(100, 0, 0);
+                drop.goldb = gold;
+                drop.osn = 3;
+                drop.gold = Host.Prefab(() => Level.Child(null, "gold"));
+                drop.money = Host.Prefab(() => Level.Child(null, "money"));
+                drop.gold.tag = drop.money.tag = "drop";
+            });
+            Host.Run(1f);
+            GameObject[] drops = GameObject.FindGameObjectsWithTag("drop");
+            Assert.Equal(3, drops.Length);
+            Vector3 centre = gold ? new Vector3(100, 0, 0) : Vector3.zero;
+            foreach (GameObject d in drops)
+            {
+                Assert.Equal(gold ? "gold(Clone)" : "money(Clone)", d.name);
+                Assert.InRange(Vector3.Distance(d.transform.position, centre), 0, gold ? 1.01f : 10.1f);
+            }
+        }
     }
 }
