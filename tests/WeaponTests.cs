@@ -20,6 +20,11 @@ public class WeaponTests
         Host.Meet(enemy.transform.Find("body").collider, Camera.main.collider);
         for (int i = 0; i < 25; i++) Host.Touch(fire, TouchPhase.Stationary);
         Assert.True(enemy.health < 1000);
+        GUITexture cross = GameObject.FindGameObjectWithTag("croos_hit").guiTexture;
+        Assert.Equal(1, cross.color.a);
+        cross.gameObject.AddComponent<cross_hit_eff>();
+        Host.Run(0.25f);
+        Assert.Equal(0, cross.color.a);
         Assert.Empty(Host.failures);
     }
 
@@ -63,7 +68,8 @@ public class WeaponTests
             {
                 enemy = Level.Enemy(new Vector3(0, 0, 40), 1000);
                 enemy.fire_particles = Host.Prefab(() => Level.Child(null, "fire", typeof(ParticleEmitter)));
-                enemy.skelet = Host.Prefab(() => Level.Child(null, "skeleton"));
+                enemy.skelet = Host.Prefab(() => Level.Child(Level.Child(null, "skeleton", typeof(ParticleEmitter), typeof(skeleton)), "bone", typeof(Rigidbody), typeof(Renderer), typeof(BoxCollider)).transform.parent.gameObject);
+                enemy.skelet.transform.Find("bone").renderer.enabled = false;
                 GameObject spawn = Level.Child(null, "spawn");
                 spawn.tag = "spawm_point";
                 spawn.transform.position = new Vector3(0, 0, 45);
@@ -77,7 +83,15 @@ public class WeaponTests
             Collider flame = Camera.main.GetComponentInChildren<weapon>().collider;
             Host.Meet(flame, enemy.transform.Find("body").collider, "Stay");
             Host.Run(4f);
-            if (plazma) Assert.True(enemy == null && GameObject.Find("skeleton(Clone)") != null);
+            if (plazma)
+            {
+                GameObject bones = GameObject.Find("skeleton(Clone)");
+                Assert.True(enemy == null && bones != null);
+                Host.Run(2f);
+                Assert.True(bones.transform.Find("bone").renderer.enabled && !bones.particleEmitter.emit);
+                Host.Run(5.5f);
+                Assert.Null(GameObject.Find("skeleton(Clone)"));
+            }
             else Assert.True(enemy.dead && gm.kills == 1);
             Assert.Empty(Host.failures);
         }
