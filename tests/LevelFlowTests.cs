@@ -26,6 +26,9 @@ public class LevelFlowTests
         Level.Tap(pause.Find("continue"));
         Assert.False(pause.gameObject.activeSelf);
         Assert.Equal("game", gm.menu_state);
+        gm.OnApplicationPause(true);
+        Assert.True(pause.gameObject.activeSelf);
+        Assert.Equal("pause", gm.menu_state);
         Assert.Empty(Host.failures);
     }
 
@@ -41,11 +44,31 @@ public class LevelFlowTests
         Assert.True(buy.gameObject.activeSelf);
         Level.Tap(buy.Find("no_thanks"));
         Assert.True(lose.gameObject.activeSelf);
-        PlayerPrefs.SetInt("perc1", 1);
+        PlayerPrefs.SetInt("gold", 50);
+        Level.Tap(lose.Find("reanimate"));
+        Level.Tap(buy.Find("buy"));
+        Assert.True(lose.gameObject.activeSelf);
+        Assert.Equal(45, PlayerPrefs.GetInt("gold"));
         Level.Tap(lose.Find("reanimate"));
         Assert.False(lose.gameObject.activeSelf);
         Assert.Equal(0, PlayerPrefs.GetInt("perc1"));
         Assert.Equal(100, player.health);
+        Assert.Empty(Host.failures);
+    }
+
+    [Fact]
+    public void AfterATrapDeathTheNextDeathOffersReanimateAgain()
+    {
+        gamemanager gm = Level.Play(() => { });
+        Transform reanimate = gm.transform.Find("window_lose/reanimate");
+        gm.player.SendMessage("Dead");
+        Host.Run(1.5f);
+        Assert.False(reanimate.gameObject.activeSelf);
+        Level.Tap(gm.transform.Find("window_lose/replay"));
+        Host.Run(0.2f);
+        gm.player.SendMessage("AddDemage", 100);
+        Host.Run(1.5f);
+        Assert.True(reanimate.gameObject.activeSelf);
         Assert.Empty(Host.failures);
     }
 

@@ -58,4 +58,27 @@ public class PlayerTests
         Assert.False(perk.gameObject.activeSelf);
         Assert.Empty(Host.failures);
     }
+
+    [Fact]
+    public void AWeaponSwitchedInHasTheUsedPerkAndTheAutoaimTarget()
+    {
+        Canibal_II enemy = null;
+        gamemanager gm = Level.Play(() =>
+        {
+            PlayerPrefs.SetString("tupe_control", "manual");
+            enemy = Level.Enemy(new Vector3(0, -5, 40), 1000);
+            GameObject.FindGameObjectWithTag("manager").GetComponent<gamemanager>().weapon_equpe[1] = Level.Weapon(10);
+        });
+        gm.perks_max_demage = 1;
+        Host.Run(0.6f);
+        Transform gui = GameObject.Find("GUI").transform;
+        Host.Meet(Camera.main.collider, enemy.transform.Find("body").collider);
+        Host.Step(0.02f);
+        Level.Tap(gui.Find("max_demage"));
+        Level.Tap(gui.Find("change_weapon"));
+        Host.Touch(Level.Spot(gui.Find("fire")), TouchPhase.Stationary);
+        Host.Run(0.2f);
+        Assert.True(enemy.dead);
+        Assert.Empty(Host.failures);
+    }
 }

@@ -663,16 +663,13 @@ public class gamemanager : MonoBehaviour
 			Set_Pause();
 			menu_state = "lose";
 			lose_window.gameObject.SetActive(true);
-			if (!undead)
-			{
-				lose_reanimation_button.gameObject.SetActive(false);
-			}
+			lose_reanimation_button.gameObject.SetActive(undead);
 		}
 	}
 	
 	public virtual void OnApplicationPause(bool state)
 	{
-		if (menu_state == "GameLevel")
+		if (menu_state == "game")
 		{
 			if (state)
 			{
@@ -886,7 +883,8 @@ public class gamemanager : MonoBehaviour
 					
 		
 						if(buy_defibrilato_button.HitTest(tt[i].position) && tt[i].phase == TouchPhase.Began){
-							if(gold>=5)	PlayerPrefs.SetInt("reanimators",PlayerPrefs.GetInt("reanimators")+1);
+							gold=PlayerPrefs.GetInt("gold");
+							if(gold>=5)	{PlayerPrefs.SetInt("gold",gold-5);PlayerPrefs.SetInt("perc1",PlayerPrefs.GetInt("perc1")+1);menu_state="lose";lose_window.gameObject.SetActive(true);buy_defibrilator_window.gameObject.SetActive(false);}
 							if(gold<5)	
 								{
 									gameObject.BroadcastMessage("initMyBilling",SendMessageOptions.DontRequireReceiver);

@@ -18,6 +18,8 @@ GUITexture fire_button;
 GUITexture change_button;
 string[] perks={"kill_all","max_demage","end_level","god_mode","inf_bullets"};
 int[] perks_count=new int[5];
+bool[] perks_used=new bool[5];
+Transform target;
 GUITexture[] perks_buttons=new GUITexture[5];
 bool sheeld;
 float secvensity=0.5f;
@@ -65,10 +67,19 @@ RaycastHit hit;
 	SelectWeapon();
 	}
 
+	//неактивное оружие сообщений не получает: взятое в руки узнаёт цель и перки уровня
 	void SelectWeapon()
 	{
 	for(int i=0;i<weapons.Length;i++)if(weapons[i]!=null)weapons[i].SetActive(i==weapon_cur);
+	if(weapon_cur<0)return;
+	if(target!=null)weapons[weapon_cur].SendMessage("NewTarget",target,SendMessageOptions.DontRequireReceiver);
+	else weapons[weapon_cur].SendMessage("NoTarget",SendMessageOptions.DontRequireReceiver);
+	if(perks_used[1])weapons[weapon_cur].SendMessage("MaxPower",SendMessageOptions.DontRequireReceiver);
+	if(perks_used[4])weapons[weapon_cur].SendMessage("InfinityBullets",SendMessageOptions.DontRequireReceiver);
 	}
+
+	public void NewTarget(Transform t){target=t;}
+	public void NoTarget(){target=null;}
 
 	public void perks_kill_all(int n){perks_count[0]=n;}
 	public void perks_max_demage(int n){perks_count[1]=n;}
@@ -85,6 +96,7 @@ RaycastHit hit;
 	void UsePerk(int p)
 	{
 	perks_count[p]--;
+	perks_used[p]=true;
 	if(perks_count[p]<=0)perks_buttons[p].gameObject.SetActive(false);
 	manager.SendMessage("UsePerk",perks[p],SendMessageOptions.DontRequireReceiver);
 	if(p==0)
@@ -92,10 +104,9 @@ RaycastHit hit;
 		GameObject[] enemys=GameObject.FindGameObjectsWithTag("enemy_man");
 		for(int i=0;i<enemys.Length;i++)enemys[i].SendMessage("AddDemageRoot",10000,SendMessageOptions.DontRequireReceiver);
 		}
-	if(p==1)for(int i=0;i<weapons.Length;i++){if(weapons[i]!=null)weapons[i].SendMessage("MaxPower",SendMessageOptions.DontRequireReceiver);}
+	if(p==1||p==4)SelectWeapon();
 	if(p==2)manager.SendMessage("Win",SendMessageOptions.DontRequireReceiver);
 	if(p==3)StartCoroutine("GodMode");
-	if(p==4)for(int i=0;i<weapons.Length;i++){if(weapons[i]!=null)weapons[i].SendMessage("InfinityBullets",SendMessageOptions.DontRequireReceiver);}
 	}
 
 	public IEnumerator GodMode()
