@@ -167,6 +167,7 @@ public class MapTests
         Assert.True(Window("window_nogold").gameObject.activeSelf);
         Level.Tap(Window("window_nogold/close_button"));
         Assert.Equal("nofuel", map.state);
+        Assert.True(Window("window_notfuel").gameObject.activeSelf);
         PlayerPrefs.SetInt("gold", 2);
         Host.Run(0.6f);
         Level.Tap(Window("window_notfuel/full_tank"));

@@ -53,10 +53,14 @@ public class SpawnTests
     }
 
     [Fact]
-    public void ArenaWavesRaiseTheEnemiesHealthSpeedAndCount()
+    public void ArenaWavesRaiseHealthSpeedAndCountWhileABowlManKeepsItsOwn()
     {
         enemy_instantiater inst = null;
-        Level.Play(() => inst = Spawner(), "arena");
+        Level.Play(() =>
+        {
+            inst = Spawner();
+            inst.enemy_prefab[0].name = "enemy_with_bowl";
+        }, "arena");
         Host.Run(1f);
         Assert.Equal(4, inst.enemy_count);
         Assert.Equal(100, inst.EnemyHealth);
@@ -64,7 +68,10 @@ public class SpawnTests
         Assert.Equal(5, inst.enemy_count);
         Assert.Equal(270, inst.EnemyHealth);
         Assert.Equal(40, inst.EnemySpeed);
-        Assert.Equal(5, GameObject.FindGameObjectsWithTag("enemy_man").Length);
+        GameObject[] enemies = GameObject.FindGameObjectsWithTag("enemy_man");
+        Assert.Equal(5, enemies.Length);
+        // a bowl man keeps its own health and speed
+        Assert.All(enemies, e => Assert.Equal(100, e.GetComponent<Canibal_II>().health));
         Assert.Empty(Host.failures);
     }
 }

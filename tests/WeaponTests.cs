@@ -86,7 +86,7 @@ public class WeaponTests
             if (plazma)
             {
                 GameObject bones = GameObject.Find("skeleton(Clone)");
-                Assert.True(enemy == null && bones != null);
+                Assert.True(enemy == null && bones != null && gm.kills == 1);
                 Host.Run(2f);
                 Assert.True(bones.transform.Find("bone").renderer.enabled && !bones.particleEmitter.emit);
                 Host.Run(5.5f);
@@ -104,16 +104,23 @@ public class WeaponTests
         fire_gas_balon balloon = null;
         gamemanager gm = Level.Play(() =>
         {
+            PlayerPrefs.SetString("tupe_control", "manual");
             enemy = Level.Enemy(new Vector3(0, 0, 40), 100);
             enemy.fire_particles = Host.Prefab(() => Level.Child(null, "fire", typeof(ParticleEmitter)));
             Level.Child(null, "spawn").tag = "spawm_point";
-            balloon = Level.Child(null, "balloon", typeof(Rigidbody), typeof(fire_gas_balon)).GetComponent<fire_gas_balon>();
+            balloon = Level.Child(null, "balloon", typeof(Rigidbody), typeof(BoxCollider), typeof(fire_gas_balon)).GetComponent<fire_gas_balon>();
+            balloon.transform.position = new Vector3(0, 2, 20);
             Level.Child(balloon.gameObject, "flame", typeof(ParticleEmitter), typeof(Fire));
         });
-        balloon.SendMessage("AddDemage", 20);
+        Host.Run(0.6f);
+        Vector2 fire = Level.Spot(GameObject.Find("GUI").transform.Find("fire"));
+        Host.Touch(fire, TouchPhase.Stationary);
         Assert.False(balloon.flame.particleEmitter.emit);
-        balloon.SendMessage("AddDemage", 10);
+        Host.Run(0.25f);
+        Host.Touch(fire, TouchPhase.Ended);
         Assert.True(balloon.flame.particleEmitter.emit);
+        // the flame comes out where the shot hit the balloon
+        Assert.Equal(19.5f, balloon.flame.transform.position.z, 2);
         // The engine reports the flame's particles reaching the enemy's body.
         balloon.flame.SendMessage("OnParticleCollision", enemy.transform.Find("body").gameObject);
         Host.Run(0.3f);

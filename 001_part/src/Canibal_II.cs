@@ -242,6 +242,7 @@ health=h;
 	if(!infire)
 	{
 	infire=true;
+	StartCoroutine(Dead());
 	Instantiate(skelet,transform.position-new Vector3(0,8.2f,0),Quaternion.identity);
 	Destroy(gameObject);
 	}

@@ -126,8 +126,9 @@ public class enemy_instantiater : MonoBehaviour {
 						temp_obj.SendMessage("OnlyTrow", points_for_trow[random_point], SendMessageOptions.DontRequireReceiver);
 					}
 					else { 
-						 temp_obj = Instantiate(enemy_prefab[Random.Range(0, enemy_index)], spawm_points[random_point].transform.position, Quaternion.identity) as GameObject; 
-						if (temp_obj.name != "enemy_with_bowl_3" && temp_obj.name != "enemy_with_bowl_2" && temp_obj.name != "enemy_with_bowl" && temp_obj.name != "new_fatman" && temp_obj.name != "fat_man_bowl"){
+						 GameObject prefab = enemy_prefab[Random.Range(0, enemy_index)];
+						 temp_obj = Instantiate(prefab, spawm_points[random_point].transform.position, Quaternion.identity) as GameObject; 
+						if (prefab.name != "enemy_with_bowl_3" && prefab.name != "enemy_with_bowl_2" && prefab.name != "enemy_with_bowl" && prefab.name != "new_fatman" && prefab.name != "fat_man_bowl"){
 							print("NOT A BOWL MAN");
 							temp_obj.SendMessage("NewSpeed", EnemySpeed, SendMessageOptions.DontRequireReceiver);
 							temp_obj.SendMessage("NewHealth", EnemyHealth, SendMessageOptions.DontRequireReceiver);

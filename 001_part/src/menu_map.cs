@@ -1417,6 +1417,7 @@ public class menu_map : MonoBehaviour {
 						analitics.SendMessage( "SendEventMy", "Button Close Offer GOLD", SendMessageOptions.DontRequireReceiver);
 					}
 					state = prev_state;
+					if (state == "nofuel") no_fuel_window.gameObject.SetActive( true );
 				}
 				if (PlayerPrefs.GetString( "price10" ) != "null" && offer_gold_button.HitTest( touch.position ) && touch.phase == TouchPhase.Began)
 				{

@@ -197,6 +197,8 @@ public void Reload()
 					
 					if(hit.collider.gameObject.tag!="enemy")
 					{
+						hit.collider.gameObject.SendMessage("PointDemage",hit.point,SendMessageOptions.DontRequireReceiver);
+						hit.collider.gameObject.SendMessage("DirDemage",hit.point-cam.transform.position,SendMessageOptions.DontRequireReceiver);
 						hit.collider.gameObject.SendMessage("AddDemage",fire_demage,SendMessageOptions.DontRequireReceiver);
 						Instantiate(shkvark_eff, hit.point+hit.normal/5, Quaternion.FromToRotation(-Vector3.forward, hit.normal));
 					}
