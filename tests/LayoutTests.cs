@@ -12,7 +12,7 @@ public class LayoutTests
     public void InsetsAndFontSizesFollowTheScreenAndTheirMessages()
     {
         Host.Reset();
-        GUICorrection button = null, square = null;
+        GUICorrection button = null, square = null, pinned = null;
         GUICorrection_for_bars bar = null;
         GUICorrection_sized label = null;
         GUICorrectionText text = null;
@@ -25,6 +25,12 @@ public class LayoutTests
             square = Gui<GUICorrection>("square");
             square.xp = 5; square.yp = 5; square.xs = 2; square.ys = 2;
             square.fixedsize = square.center = true;
+            // kept where it was put, centred on that spot once and sized by the screen
+            pinned = Gui<GUICorrection>("pinned");
+            pinned.update_pos = false;
+            pinned.center = true;
+            pinned.xs = pinned.ys = 1;
+            pinned.guiTexture.pixelInset = new Rect(200, 200, 96, 64);
             bar = Gui<GUICorrection_for_bars>("bar");
             bar.ys = 1;
             label = Gui<GUICorrection_sized>("headshot");
@@ -43,6 +49,7 @@ public class LayoutTests
             Screen.SetResolution(480, 320, true);
             Host.Step(0.02f);
             Assert.Equal(new Rect(48, 64, 144, 128), button.guiTexture.pixelInset);
+            Assert.Equal(new Rect(152, 168, 48, 32), pinned.guiTexture.pixelInset);
 
             bar.SendMessage("AddSize", 50f);
             Host.Step(0.02f);

@@ -140,6 +140,9 @@ public class MapTests
         Host.Run(2f);
         Assert.Equal("level2", Application.loadedLevelName);
         Assert.Equal(9, PlayerPrefs.GetInt("Fuel"));
+        // the next unit of fuel comes five minutes on, a real time even near the hour's end
+        DateTime next = new DateTime(PlayerPrefs.GetInt("Year"), PlayerPrefs.GetInt("Month"), PlayerPrefs.GetInt("Day"), PlayerPrefs.GetInt("Hour"), PlayerPrefs.GetInt("Minute"), PlayerPrefs.GetInt("Second"));
+        Assert.InRange((next - DateTime.Now).TotalMinutes, 4.9, 5);
         Assert.Equal(100, gm.cur_prize);
         Assert.Empty(Host.failures);
     }
@@ -199,6 +202,18 @@ public class MapTests
         Assert.Equal(4, GameObject.FindGameObjectsWithTag("bonus").Length);
         Assert.Equal(DateTime.Now.Day + 1, PlayerPrefs.GetInt("Day_money"));
         Assert.Empty(Host.failures);
+
+        // a player coming back on the bonus day with a full tank
+        Map(m =>
+        {
+            Settled("Mission", 4);
+            PlayerPrefs.SetInt("Fuel", 10);
+            PlayerPrefs.SetInt("Year_money", DateTime.Now.Year);
+            PlayerPrefs.SetInt("Month_money", DateTime.Now.Month);
+            PlayerPrefs.SetInt("Day_money", DateTime.Now.Day);
+        });
+        Host.Run(0.6f);
+        Assert.Equal(5, GameObject.FindGameObjectsWithTag("bonus").Length);
     }
 
     [Fact]
@@ -216,6 +231,8 @@ public class MapTests
         Assert.False(dialog.gameObject.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("MapHelp"));
         Host.Press(KeyCode.Escape);
+        Level.Tap(gui.Find("G+"));
+        Assert.False(Window("window_shop").gameObject.activeSelf);
         Level.Tap(Window("window_exit_game/no_exit"));
         Assert.False(Window("window_exit_game").gameObject.activeSelf);
         Host.Run(0.6f);
@@ -262,6 +279,7 @@ public class MapTests
         AndroidSocialGate.image = null;
         Host.Run(1.1f);
         Assert.NotNull(AndroidSocialGate.image);
+        Assert.DoesNotContain(Debug.errors, e => e.StartsWith("ReadPixels"));
         Assert.False(gui.Find("share_screen").gameObject.activeSelf);
         Assert.Empty(Host.failures);
     }

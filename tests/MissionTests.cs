@@ -193,7 +193,7 @@ public class MissionTests
     [Fact]
     public void TheMissionTimerCountsDownOnlyInPlayAndItsEndWinsTheMission()
     {
-        GUIText clock = null;
+        GUIText clock = null, longer = null;
         gamemanager gm = Level.Play(() =>
         {
             GameObject mission = Missions("kills");
@@ -203,10 +203,15 @@ public class MissionTests
             GameObject timer = Level.Child(mission, "time_limit");
             clock = Level.Child(timer, "timer", typeof(GUIText)).guiText;
             timer.AddComponent<ff>().sec = 3;
+            GameObject other = Level.Child(null, "time_limit");
+            longer = Level.Child(other, "timer", typeof(GUIText)).guiText;
+            ff minute = other.AddComponent<ff>();
+            minute.min = minute.sec = 1;
             mission.transform.root.gameObject.AddComponent<Mission_Manager>();
         });
         Host.Run(0.5f);
         Assert.Equal("0 : 2", clock.text);
+        Assert.Equal("1 : 0", longer.text);
         Level.Tap(gm.transform.Find("pause_button"));
         Host.Run(2f);
         Assert.Equal("0 : 2", clock.text);
@@ -233,8 +238,12 @@ public class MissionTests
                 drop.gold = Host.Prefab(() => Level.Child(null, "gold"));
                 drop.money = Host.Prefab(() => Level.Child(null, "money"));
                 drop.gold.tag = drop.money.tag = "drop";
+                drop.coins = 2;
+                drop.coin = Host.Prefab(() => Level.Child(null, "coin"));
+                drop.coin.tag = "coin";
             });
             Host.Run(1f);
+            Assert.Equal(2, GameObject.FindGameObjectsWithTag("coin").Length);
             GameObject[] drops = GameObject.FindGameObjectsWithTag("drop");
             Assert.Equal(3, drops.Length);
             Vector3 centre = gold ? new Vector3(100, 0, 0) : Vector3.zero;

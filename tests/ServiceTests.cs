@@ -36,6 +36,7 @@ public class ServiceTests
         Host.Run(1.1f);
         Assert.Equal("Share My Record", AndroidSocialGate.caption);
         Assert.Equal(Screen.width, AndroidSocialGate.image.width);
+        Assert.DoesNotContain(Debug.errors, e => e.StartsWith("ReadPixels"));
         Assert.False(window.activeSelf);
         Assert.Empty(Host.failures);
     }

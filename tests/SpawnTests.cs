@@ -50,6 +50,16 @@ public class SpawnTests
         Host.Run(2f);
         Assert.Equal(3, GameObject.FindGameObjectsWithTag("enemy_man").Length);
         Assert.Empty(Host.failures);
+
+        // a spawn point farther than the look reaches is out of the player's sight too
+        Level.Play(() =>
+        {
+            Spawner().enemy_count = 1;
+            GameObject.Find("hidden").transform.position = new Vector3(0, 0, 2000);
+        });
+        Host.Run(0.5f);
+        Assert.Single(GameObject.FindGameObjectsWithTag("enemy_man"));
+        Assert.Empty(Host.failures);
     }
 
     [Fact]

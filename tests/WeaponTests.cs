@@ -55,6 +55,21 @@ public class WeaponTests
         Assert.True(enemy.health < 100000);
         Assert.Equal(6f, enemy.index_anim);
         Assert.Empty(Host.failures);
+
+        // a flame thrower's burst under the infinite bullets perk uses none
+        gm = Level.Play(() => PlayerPrefs.SetString("tupe_control", "manual"));
+        Level.Child(gm.player, "flame", typeof(ParticleEmitter));
+        weapon flamer = gm.weapon_equpe[0].GetComponent<weapon>();
+        flamer.firegun = flamer.spec_sound = true;
+        flamer.start_sound = flamer.stop_sound = new AudioClip("burst", 0.1f);
+        gm.perks_inf_bulets = 1;
+        Host.Run(0.6f);
+        Transform gui = GameObject.Find("GUI").transform;
+        Level.Tap(gui.Find("inf_bullets"));
+        Host.Touch(Level.Spot(gui.Find("fire")), TouchPhase.Stationary);
+        Host.Run(0.5f);
+        Assert.Equal(flamer.bullets, Camera.main.GetComponentInChildren<weapon>().bullets);
+        Assert.Empty(Host.failures);
     }
 
     // The flame thrower burns what its flame touches; the plasma gun leaves a skeleton.

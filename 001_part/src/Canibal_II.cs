@@ -17,7 +17,7 @@ public bool pause;
 		public bool dead;//если мертв
 		public bool can_trow=true;//может кидать
 		public bool only_trow;//не будет бегать, а на месте стоять и бросать в игрока
-		public bool trow = true;
+		public bool trow;
 	  public GameObject rock;
 		public Rigidbody[] ragdoll_colliders;//колибры для рагдола
 		public Collider[] hit_colliders;//коллидеры для ударов
@@ -164,6 +164,7 @@ health=h;
 						anim.SetBool("trow",true);
 						StartCoroutine("TrowRock");
 							}
+							else trow=true;
 						}else{//просто кидает в игрока как турель
 						run=false;
 						agent.Stop(true);

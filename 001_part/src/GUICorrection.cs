@@ -8,6 +8,7 @@ public float ys;
 public bool fixedsize;
 public bool center;
 public bool update_pos;
+private bool centered;
 private float screenx;
 private float screeny;
 public GUICorrection()
@@ -52,8 +53,9 @@ public virtual void Update()
         Rect pixelInset5;
         float width2;
         Rect pixelInset6;
-        if (this.center)
+        if (this.center && !this.centered)
         {
+            this.centered = true;
             x = ((Component)this).guiTexture.pixelInset.x - ((Component)this).guiTexture.pixelInset.width / 2;
             pixelInset = ((Component)this).guiTexture.pixelInset;
             float x2;

@@ -71,13 +71,13 @@ public virtual void Update()
             Rect pixelInset6;
             ((Component)this).guiTexture.pixelInset = pixelInset6 = pixelInset2;
         }
-        x2 = ((Component)this).guiTexture.pixelInset.y + this.screenx * this.correct.y;
+        x2 = ((Component)this).guiTexture.pixelInset.y + this.screeny * this.correct.y;
         pixelInset3 = ((Component)this).guiTexture.pixelInset;
         float y4;
         pixelInset3.y = y4 = x2;
         Rect pixelInset7;
         ((Component)this).guiTexture.pixelInset = pixelInset7 = pixelInset3;
-        y2 = ((Component)this).guiTexture.pixelInset.x + this.screeny * this.correct.x;
+        y2 = ((Component)this).guiTexture.pixelInset.x + this.screenx * this.correct.x;
         pixelInset4 = ((Component)this).guiTexture.pixelInset;
         float x4;
         pixelInset4.x = x4 = y2;

@@ -30,6 +30,7 @@ public class arrow_tutorial : MonoBehaviour
     public IEnumerator OnTriggerEnter (Collider other) {
         if (((other).gameObject.tag) == "Player")
         {
+            collider.enabled = false;
             if (!(only_ready))
             {
                 if (!(second_door))

@@ -123,7 +123,7 @@ public class autoaim : MonoBehaviour
                 cros_new_pos = ((Vector3)(((Camera)(((Component) transform).GetComponent<Camera>()))).WorldToScreenPoint(((Transform)(((GameObject)(item)).transform)).position));
                 if (((cros_new_pos.x) <= ((Screen.width / 6) * 2.8F)) || ((cros_new_pos.x) >= ((Screen.width / 6) * 3.2F)) || ((cros_new_pos.y) <= ((Screen.height / 6) * 2)) || ((cros_new_pos.y) >= ((Screen.height / 6) * 4)))
                 {
-                    temp_enemy = null;
+                    if ((temp_enemy) == ((Transform)(((GameObject)(item)).transform))) temp_enemy = null;
                 }
                 else
                 {

@@ -9,7 +9,7 @@ public class enemy_instantiater : MonoBehaviour {
 	
 	public float wave_time = 1;
 	
-	int origin_wave_time;
+	float origin_wave_time;
 	
 	GameObject player;
 	
@@ -52,7 +52,7 @@ public class enemy_instantiater : MonoBehaviour {
 	
 	public void Awake () {
 	
-		origin_wave_time = (int)wave_time;
+		origin_wave_time = wave_time;
 		
 		
 		
@@ -118,7 +118,7 @@ public class enemy_instantiater : MonoBehaviour {
 				
 			  	 Physics.Raycast(spawm_points[random_point].transform.position, player.transform.position - spawm_points[random_point].transform.position , out hit, 1000);  
 				
-				if (hit.collider.gameObject.tag != "Player"){
+				if (hit.collider == null || hit.collider.gameObject.tag != "Player"){
 			
 					if (trow_level){
 						

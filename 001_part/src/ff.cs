@@ -34,7 +34,7 @@ public class ff : MonoBehaviour
 					transform.root.gameObject.SendMessage("ready", SendMessageOptions.DontRequireReceiver);
 					StopCoroutine("timer");
 				}
-				else if (sec <= 0)
+				else if (sec < 0)
 				{
 					sec = 59;
 					min--;

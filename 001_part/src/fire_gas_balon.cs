@@ -36,7 +36,8 @@ public class fire_gas_balon : MonoBehaviour {
 			
 			flame.particleEmitter.emit = true;
 			
-			rigidbody.centerOfMass = point;
+			rigidbody.centerOfMass = transform.InverseTransformPoint(point);
+			fly = true;
 		}
 	
 	

@@ -76,17 +76,19 @@ public class fpstest : MonoBehaviour {
 	public IEnumerator Result(){
 		
 		int t = 0;
+		int counted = 0;
 		while (t < 50){
 			if (!float.IsNaN(accum / frames) && (accum / frames) != 0){
 				center[t] = (accum / frames);
 				center_float += center[t];
+				counted++;
 			}
 			yield return new WaitForSeconds(0.1f);
 			t++;
 			
 		}
-		print("Center Float Is " + (center_float / 51));
-		if ((center_float / 51) < 28) {guiTexture.texture = not_support_texture;
+		print("Center Float Is " + (center_float / counted));
+		if ((center_float / counted) < 28) {guiTexture.texture = not_support_texture;
 		quit_button.gameObject.SetActive(true); 
 		yes.gameObject.SetActive(true);
 		not_support = true; 

@@ -32,6 +32,7 @@ public class inst_gold : MonoBehaviour {
       {
         int s = 0;
         for (; (s < this.coins); s++) {
+          Object.Instantiate(this.coin, this.transform.position + Random.insideUnitSphere, Random.rotation);
           yield return new WaitForSeconds(0.2f);
         }
       }
@@ -47,6 +48,7 @@ public class inst_gold : MonoBehaviour {
       {
         int s = 0;
         for (; (s < this.coins); s++) {
+          Object.Instantiate(this.coin, Random.insideUnitSphere * 10, Random.rotation);
           yield return new WaitForSeconds(0.2f);
         }
       }

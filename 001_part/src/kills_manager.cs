@@ -21,6 +21,7 @@ public class kills_manager : MonoBehaviour {
     this.need_kills -= 1;
     if (this.need_kills < 0) {
       this.need_kills = 0;
+      return;
     }
     this.kills_nums.text = System.Convert.ToString(this.need_kills);
     if (this.need_kills == 0) {

@@ -487,16 +487,16 @@ public class menu_map : MonoBehaviour {
 			state = "exit_quest";
 			exit_window.gameObject.SetActive( true );
 		}
+		year = System.DateTime.Now.Year;
+		month = System.DateTime.Now.Month;
+		day = System.DateTime.Now.Day;
+		hour = System.DateTime.Now.Hour;
+		minute = System.DateTime.Now.Minute;
+		second = System.DateTime.Now.Second;
 		if (fuel < 10)
 		{
-			text_min = need_minute - minute;
+			text_min = (need_minute - minute + 60) % 60;
 			time_text.text = text_min + " Min";
-			year = System.DateTime.Now.Year;
-			month = System.DateTime.Now.Month;
-			day = System.DateTime.Now.Day;
-			hour = System.DateTime.Now.Hour;
-			minute = System.DateTime.Now.Minute;
-			second = System.DateTime.Now.Second;
 			if (need_year == year)
 			{
 				if (need_month == month)
@@ -778,7 +778,7 @@ public class menu_map : MonoBehaviour {
 				}
 			}
 		}
-		if (state == "shop" || state == "levels" || ((shop_state == "weapons") || (shop_state == "percs")))
+		if (state == "levels" || (state == "shop" && ((shop_state == "weapons") || (shop_state == "percs"))))
 		{
 			Touch[] touches = Input.touches;
 			for (int i = 0; i < touches.Length; i++)
@@ -1474,6 +1474,7 @@ public class menu_map : MonoBehaviour {
 					{
 						PlayerPrefs.SetInt( "gold", PlayerPrefs.GetInt( "gold" ) - 2 );
 						fuel = 10;
+						PlayerPrefs.SetInt( "Fuel", fuel );
 						no_fuel_window.gameObject.SetActive( false );
 						state = "levels";
 					}
@@ -1751,6 +1752,15 @@ public class menu_map : MonoBehaviour {
 		if (fuel < 10)
 		{
 			need_minute += 5;
+			if (need_minute > 59)
+			{
+				System.DateTime next = new System.DateTime( need_year, need_month, need_day, need_hour, 0, 0 ).AddHours( 1 );
+				need_year = next.Year;
+				need_month = next.Month;
+				need_day = next.Day;
+				need_hour = next.Hour;
+				need_minute -= 60;
+			}
 			print( "pluse 5 min" );
 		}
 	}
@@ -1817,12 +1827,13 @@ public class menu_map : MonoBehaviour {
 			}
 			if (fuel == 10)
 			{
-				need_year = System.DateTime.Now.Year;
-				need_month = System.DateTime.Now.Month;
-				need_day = System.DateTime.Now.Day;
-				need_hour = System.DateTime.Now.Hour;
-				need_minute = System.DateTime.Now.Minute + 5;
-				need_second = System.DateTime.Now.Second;
+				System.DateTime next = System.DateTime.Now.AddMinutes( 5 );
+				need_year = next.Year;
+				need_month = next.Month;
+				need_day = next.Day;
+				need_hour = next.Hour;
+				need_minute = next.Minute;
+				need_second = next.Second;
 			}
 			fuel--;
 			int la = 0;

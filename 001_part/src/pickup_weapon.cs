@@ -21,7 +21,7 @@ public class pickup_weapon : MonoBehaviour
 	{
 		if (other.gameObject.tag == "Player")
 		{
-			this.gamemanager.SendMessage("AddWeapon", name, SendMessageOptions.DontRequireReceiver);
+			this.gamemanager.SendMessage("AddWeapon", Weapon_name, SendMessageOptions.DontRequireReceiver);
 			Object.Destroy(transform.root.gameObject);
 		}
 	}

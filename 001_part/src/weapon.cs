@@ -250,7 +250,7 @@ public IEnumerator StartShot()
 	end_shot=false;
 	if(electrogun)electro_lighting.SetActive(true);
 		if(animated)animant.Play();
-		if (firegun){if(need_light)fire_particles.light.enabled=true;fire_particles.Emit();bullets--;}
+		if (firegun){if(need_light)fire_particles.light.enabled=true;fire_particles.Emit();if(!infbullets&&bullets>0)bullets--;}
 		audio.PlayOneShot(start_sound);
 		yield return new WaitForSeconds (start_sound.length);
 		can_shoot=true;

@@ -32,6 +32,12 @@ public class ArenaGPS : MonoBehaviour {
 		GooglePlayManager.ActionSoreSubmited += OnScoreSubmited;
 	}
 	
+	void OnDestroy (){
+		SA_Singleton<GooglePlayConnection>.instance.removeEventListener("player_connected", OnPlayerConnected); 
+		SA_Singleton<GooglePlayConnection>.instance.removeEventListener ("player_disconnected", OnPlayerDisconnected);
+		GooglePlayManager.ActionSoreSubmited -= OnScoreSubmited;
+	}
+	
 	void Awake () {
 		share_window = transform.Find ("result_arena_share");
 		kills = share_window.Find ("kills").guiText;
@@ -61,6 +67,7 @@ public class ArenaGPS : MonoBehaviour {
 		
 		share_window.gameObject.SetActive (true);
 		yield return new WaitForSeconds (1);
+		yield return new WaitForEndOfFrame ();
 		int width =  Screen.width;
 		int height = Screen.height;
 		Texture2D tex = new Texture2D( width, height, TextureFormat.RGB24, false );

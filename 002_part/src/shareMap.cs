@@ -13,6 +13,7 @@ public class shareMap : MonoBehaviour {
 		share_screen.gameObject.SetActive (true);
 
 		yield return new WaitForSeconds (1);
+		yield return new WaitForEndOfFrame ();
 
 		int width =  Screen.width;
 		int height = Screen.height;

@@ -20,8 +20,11 @@ namespace UnityEngine
     {
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
         public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
-        // A blank screen: there is no renderer to read from.
-        public void ReadPixels(Rect source, int destX, int destY) { }
+        // A blank screen: there is no renderer to read from. As in the engine, the screen is only read while the frame is drawn.
+        public void ReadPixels(Rect source, int destX, int destY)
+        {
+            if (!Host.drawing) Debug.LogError("ReadPixels was called to read pixels from system frame buffer, while not inside drawing frame.");
+        }
         public void Apply() { }
     }
 

@@ -18,6 +18,7 @@ namespace UnityEngine
         // What outside services answer comes in at the start of the next frame, as from the network.
         public static readonly List<Action> answers = new List<Action>();
         public static int frame;
+        internal static bool drawing;
         internal static int pendingLevel = -1, prefabDepth;
         static int loading;
         static readonly List<GameObject> all = new List<GameObject>();
@@ -251,6 +252,7 @@ namespace UnityEngine
                 if (y is IEnumerator) { co.stack.Push((IEnumerator)y); continue; }
                 Coroutine other = y as Coroutine;
                 if (other != null) { if (other.done) continue; co.waitFor = other; return; }
+                if (y is WaitForEndOfFrame) { co.endOfFrame = true; return; }
                 WaitForSeconds w = y as WaitForSeconds;
                 co.resumeAt = w != null ? Time.now + w.seconds : 0;
                 co.resumeFrame = frame + 1;
@@ -286,13 +288,19 @@ namespace UnityEngine
             foreach (Coroutine co in routines.ToList())
             {
                 if (co.done || co.owner.destroyed || !co.owner.gameObject.activeInHierarchy) { co.done = true; continue; }
-                if (co.waitFor != null && !co.waitFor.done) continue;
+                if (co.endOfFrame || (co.waitFor != null && !co.waitFor.done)) continue;
                 if (co.waitFor == null && (frame < co.resumeFrame || Time.now + 1e-6 < co.resumeAt)) continue;
                 Advance(co);
             }
             routines.RemoveAll(co => co.done);
             Each("LateUpdate");
             Each("OnGUI");
+            // the frame is drawn: what waits for its end reads the screen now
+            drawing = true;
+            foreach (Coroutine co in routines.Where(co => co.endOfFrame).ToList())
+                if (!co.done && !co.owner.destroyed && co.owner.gameObject.activeInHierarchy) { co.endOfFrame = false; Advance(co); }
+            drawing = false;
+            routines.RemoveAll(co => co.done);
             Input.buttons.Clear();
             if (pendingLevel >= 0) LoadPending();
             foreach (KeyValuePair<Object, double> d in doomed.ToList())

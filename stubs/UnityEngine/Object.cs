@@ -204,6 +204,8 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
+    public sealed class WaitForEndOfFrame : YieldInstruction { }
+
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
@@ -212,7 +214,7 @@ namespace UnityEngine
         internal double resumeAt;
         internal int resumeFrame;
         internal Coroutine waitFor;
-        internal bool done;
+        internal bool done, endOfFrame;
     }
 
     // SendMessage, SendMessageUpwards and BroadcastMessage: by name, over every script of each active object.
