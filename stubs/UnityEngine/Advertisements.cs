@@ -1,6 +1,5 @@
 // Stand-in for the engine's ads service (UnityEngine.Advertisements): once initialized an ad is
-// ready, and showing it plays it to the end. Also the empty Boo and UnityScript namespaces the
-// converted scripts name.
+// ready, and showing it plays it to the end.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -26,6 +25,3 @@ namespace UnityEngine.Advertisements
         }
     }
 }
-
-namespace Boo.Lang.Runtime { }
-namespace UnityScript.Lang { }
