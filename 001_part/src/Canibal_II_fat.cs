@@ -8,7 +8,7 @@ private Animator anim;
 private GameObject target;
 private bool run;
 public bool wait_player;
-private UnityEngine.RaycastHit rayhit;
+private RaycastHit rayhit;
 private int hirt1_anim;
 private int hirt1_null;
 public int health;
@@ -18,8 +18,8 @@ public float weapon_force;
 public bool dead;
 public bool need_do_on_dead;
 public GameObject obj;
-public UnityEngine.Rigidbody[] ragdoll_colliders;
-public UnityEngine.Collider[] hit_colliders;
+public Rigidbody[] ragdoll_colliders;
+public Collider[] hit_colliders;
 private int hit1;
 private int hit2;
 private int hit3;
@@ -54,12 +54,12 @@ public Canibal_II_fat()
 
 public virtual void Awake()
 {
-    this.anim = (Animator)((Component)this).GetComponent(typeof(Animator));
-    this.agent = ((Component)this).GetComponent<NavMeshAgent>();
+    this.anim = (Animator)this.GetComponent(typeof(Animator));
+    this.agent = this.GetComponent<NavMeshAgent>();
     this.target = GameObject.FindGameObjectWithTag("Player");
-    this.ragdoll_colliders = ((Component)this).gameObject.GetComponentsInChildren<Rigidbody>();
+    this.ragdoll_colliders = this.gameObject.GetComponentsInChildren<Rigidbody>();
     this.gamemanager = GameObject.FindGameObjectWithTag("manager");
-    MonoBehaviour.print((object)Vector3.Distance(this.target.transform.position, ((Component)this).transform.position));
+    print(Vector3.Distance(this.target.transform.position, this.transform.position));
     this.hirt1_anim = Animator.StringToHash("hirts.Hirts");
     this.hirt1_null = Animator.StringToHash("hirts.null");
     this.hit1 = Animator.StringToHash("Base Layer.fat_hit1");
@@ -71,18 +71,18 @@ public virtual void Awake()
 
 public virtual IEnumerator UpdateTarget()
 {
-    yield return (object)new WaitForSeconds(30f);
+    yield return new WaitForSeconds(30f);
     this.target = GameObject.FindGameObjectWithTag("Player");
 }
 
 public virtual void Stop()
 {
-    MonoBehaviour.print((object)"STOP666666666666666666");
-    ((Component)this).gameObject.tag = "meat";
+    print("STOP666666666666666666");
+    this.gameObject.tag = "meat";
     this.state = "stay";
     this.anim.SetBool("idle", true);
     this.anim.applyRootMotion = false;
-    ((Component)this).audio.Stop();
+    this.audio.Stop();
     this.agent.Stop(true);
 }
 
@@ -90,12 +90,12 @@ public virtual void Update()
 {
     if (!(this.dead || this.pause))
     {
-        this.trans_pos = ((Component)this).transform.position;
+        this.trans_pos = this.transform.position;
         this.rel_dir = this.target.transform.position - this.trans_pos;
-        this.dist = Vector3.Distance(this.target.transform.position, ((Component)this).transform.position);
+        this.dist = Vector3.Distance(this.target.transform.position, this.transform.position);
         if (60 > this.dist)
         {
-            this.angle_to = Mathf.Atan2(Vector3.Dot(Vector3.up, Vector3.Cross(this.target.transform.TransformDirection(Vector3.forward), this.rel_dir.normalized)), Vector3.Dot(this.target.transform.TransformDirection(Vector3.forward), this.rel_dir.normalized)) * 57.29578f;
+            this.angle_to = Mathf.Atan2(Vector3.Dot(Vector3.up, Vector3.Cross(this.target.transform.TransformDirection(Vector3.forward), this.rel_dir.normalized)), Vector3.Dot(this.target.transform.TransformDirection(Vector3.forward), this.rel_dir.normalized)) * Mathf.Rad2Deg;
             if (90 > this.angle_to && -90 < this.angle_to)
             {
                 this.am_is_here = true;
@@ -119,7 +119,7 @@ public virtual void Update()
             if (15 > this.dist)
             {
                 this.state = "attak";
-                MonoBehaviour.print((object)"attak");
+                print("attak");
             }
         }
         if (this.state == "attak")
@@ -172,12 +172,10 @@ public virtual void OnGUI()
             {
                 float alpha = 0.01666667f * (60f - this.dist + 10f);
                 Color c = GUI.color;
-                float num;
-                c.a = num = alpha;
-                Color color;
-                GUI.color = color = c;
-                GUIUtility.RotateAroundPivot(this.angle_to, new Vector2((float)(Screen.width / 2), (float)(Screen.height / 2)));
-                GUI.DrawTexture(new Rect((float)(Screen.width / 2 - 50), (float)(Screen.height / 2), 100f, 100f), this.enemy_ind, ScaleMode.ScaleToFit, true, 0f);
+                c.a = alpha;
+                GUI.color = c;
+                GUIUtility.RotateAroundPivot(this.angle_to, new Vector2(Screen.width / 2, Screen.height / 2));
+                GUI.DrawTexture(new Rect(Screen.width / 2 - 50, Screen.height / 2, 100f, 100f), this.enemy_ind, ScaleMode.ScaleToFit, true, 0f);
             }
         }
     }
@@ -185,16 +183,16 @@ public virtual void OnGUI()
 
 public virtual IEnumerator Hit()
 {
-    yield return (object)new WaitForSeconds(0.5f);
-    MonoBehaviour.print((object)"I AM KILL YOU");
-    this.target.SendMessage("AddDemage", (object)this.strong, SendMessageOptions.DontRequireReceiver);
+    yield return new WaitForSeconds(0.5f);
+    print("I AM KILL YOU");
+    this.target.SendMessage("AddDemage", this.strong, SendMessageOptions.DontRequireReceiver);
 }
 
 public virtual void Pause()
 {
     this.pause = true;
     this.anim.speed = 0f;
-    ((Component)this).audio.Pause();
+    this.audio.Pause();
     this.agent.Stop(true);
 }
 
@@ -202,7 +200,7 @@ public virtual void Play()
 {
     this.pause = false;
     this.anim.speed = 1f;
-    ((Component)this).audio.Play();
+    this.audio.Play();
     this.agent.Stop(false);
 }
 
@@ -222,7 +220,7 @@ public virtual IEnumerator wait()
     {
         if (!this.dead)
         {
-            yield return (object)new WaitForSeconds(1f);
+            yield return new WaitForSeconds(1f);
             this.anim.SetBool("idle", false);
             this.state = "go";
         }
@@ -231,34 +229,34 @@ public virtual IEnumerator wait()
     {
         while (true)
         {
-            UnityEngine.Physics.Raycast(this.trans_pos + this.rel_dir.normalized * 5f, this.rel_dir, out this.rayhit, 1000f);
+            Physics.Raycast(this.trans_pos + this.rel_dir.normalized * 5f, this.rel_dir, out this.rayhit, 1000f);
             if (null != this.rayhit.collider)
             {
-                if ("Player" == ((Component)this.rayhit.collider).gameObject.tag)
+                if ("Player" == this.rayhit.collider.gameObject.tag)
                 {
-                    MonoBehaviour.print((object)"I AM SEE YOU");
-                    ((Component)this).audio.PlayOneShot(this.see_player_sound);
+                    print("I AM SEE YOU");
+                    this.audio.PlayOneShot(this.see_player_sound);
                     if (!this.dead)
                     {
                         this.anim.SetBool("idle", false);
                         this.state = "go";
-                        MonoBehaviour.print((object)"GOOOOOOOOOOOOOOO");
+                        print("GOOOOOOOOOOOOOOO");
                         this.StopCoroutine("wait");
                     }
                 }
             }
-            yield return (object)new WaitForSeconds(1f);
+            yield return new WaitForSeconds(1f);
         }
     }
 }
 
 public virtual void Head(int demage)
 {
-    MonoBehaviour.print((object)"HEADSHOOT111111111111111");
+    print("HEADSHOOT111111111111111");
     this.health = this.health - demage;
     if (0 >= this.health)
     {
-        MonoBehaviour.print((object)"AddDemage");
+        print("AddDemage");
         this.headshoot = true;
         this.StartCoroutine_Auto(this.Dead());
     }
@@ -273,36 +271,30 @@ public virtual IEnumerator Dead()
         {
             this.obj.SendMessage("Doing", SendMessageOptions.DontRequireReceiver);
         }
-        ((Component)this).gameObject.tag = "Untagged";
-        this.target.BroadcastMessage("IamDead", (object)((Component)this).gameObject, SendMessageOptions.DontRequireReceiver);
-        UnityEngine.Object.Destroy((UnityEngine.Object)this.anim);
-        UnityEngine.Object.Destroy((UnityEngine.Object)this.agent);
-        this.ragdoll_forse_dir = ((Component)this).transform.position - this.target.transform.position;
-        int num = 0;
-        UnityEngine.Collider[] array = this.hit_colliders;
-        int length;
-        for (length = array.Length; length > num; ++num)
+        this.gameObject.tag = "Untagged";
+        this.target.BroadcastMessage("IamDead", this.gameObject, SendMessageOptions.DontRequireReceiver);
+        Destroy(this.anim);
+        Destroy(this.agent);
+        this.ragdoll_forse_dir = this.transform.position - this.target.transform.position;
+        foreach (Collider hit_collider in this.hit_colliders)
         {
-            UnityEngine.Object.Destroy((UnityEngine.Object)array[num]);
+            Destroy(hit_collider);
         }
         if (this.headshoot)
         {
-            ((Component)this).audio.PlayOneShot(this.headshoot_sounds[UnityEngine.Random.Range(0, this.headshoot_sounds.Length)]);
-            this.gamemanager.SendMessage("IamHereHeadshoot", (object)((Component)this).transform.position, SendMessageOptions.DontRequireReceiver);
+            this.audio.PlayOneShot(this.headshoot_sounds[UnityEngine.Random.Range(0, this.headshoot_sounds.Length)]);
+            this.gamemanager.SendMessage("IamHereHeadshoot", this.transform.position, SendMessageOptions.DontRequireReceiver);
         }
         else
         {
-            this.gamemanager.SendMessage("IamHere", (object)((Component)this).transform.position, SendMessageOptions.DontRequireReceiver);
-            ((Component)this).audio.PlayOneShot(this.die_sounds[UnityEngine.Random.Range(0, this.die_sounds.Length)]);
+            this.gamemanager.SendMessage("IamHere", this.transform.position, SendMessageOptions.DontRequireReceiver);
+            this.audio.PlayOneShot(this.die_sounds[UnityEngine.Random.Range(0, this.die_sounds.Length)]);
         }
-        int num2 = 0;
-        UnityEngine.Rigidbody[] array2 = this.ragdoll_colliders;
-        int length3;
-        for (length3 = array2.Length; length3 > num2; ++num2)
+        foreach (Rigidbody ragdoll_collider in this.ragdoll_colliders)
         {
-            array2[num2].isKinematic = false;
-            ((Component)array2[num2]).collider.isTrigger = false;
-            UnityEngine.Physics.IgnoreCollision(((Component)array2[num2]).collider, this.target.collider);
+            ragdoll_collider.isKinematic = false;
+            ragdoll_collider.collider.isTrigger = false;
+            Physics.IgnoreCollision(ragdoll_collider.collider, this.target.collider);
         }
         if (0f == this.index_anim)
         {
@@ -328,16 +320,13 @@ public virtual IEnumerator Dead()
         {
             this.ragdoll_colliders[8].AddForce(this.ragdoll_forse_dir.normalized * this.weapon_force, ForceMode.Impulse);
         }
-        yield return (object)new WaitForSeconds(5f);
-        int num3 = 0;
-        UnityEngine.Rigidbody[] array3 = this.ragdoll_colliders;
-        int length4;
-        for (length4 = array3.Length; length4 > num3; ++num3)
+        yield return new WaitForSeconds(5f);
+        foreach (Rigidbody ragdoll_collider in this.ragdoll_colliders)
         {
-            UnityEngine.Object.Destroy((UnityEngine.Object)((Component)array3[num3]).collider);
+            Destroy(ragdoll_collider.collider);
         }
-        yield return (object)new WaitForSeconds(1f);
-        UnityEngine.Object.Destroy((UnityEngine.Object)((Component)this).gameObject);
+        yield return new WaitForSeconds(1f);
+        Destroy(this.gameObject);
     }
 }
 public virtual void Main(){}

@@ -8,7 +8,7 @@ public virtual void Start()
 
 public virtual void OnTriggerEnter(Collider other)
 {
-    ((Component)((Component)other).transform.root).gameObject.SendMessage("Dead", SendMessageOptions.DontRequireReceiver);
+    other.transform.root.gameObject.SendMessage("Dead", SendMessageOptions.DontRequireReceiver);
 }
 public virtual void Main(){}
 }

@@ -13,11 +13,11 @@ public virtual void Start()
 
 public virtual void OnParticleCollision(GameObject hit)
 {
-    MonoBehaviour.print((object)((Object)hit).name);
+    print(hit.name);
     if ("enemy" == hit.tag)
     {
-        hit.SendMessage("AddDemage", (object)this.fire_demage, SendMessageOptions.DontRequireReceiver);
-        hit.SendMessage("StartFire", (object)this.fire_demage, SendMessageOptions.DontRequireReceiver);
+        hit.SendMessage("AddDemage", this.fire_demage, SendMessageOptions.DontRequireReceiver);
+        hit.SendMessage("StartFire", this.fire_demage, SendMessageOptions.DontRequireReceiver);
     }
 }
 public virtual void Main(){}

@@ -24,18 +24,18 @@ public virtual void Update()
     {
         if (this.fixedsize)
         {
-            ((Component)this).guiTexture.pixelInset = new Rect(this.screenx * this.xp, this.screeny * this.yp, this.screeny * this.xs, this.screeny * this.ys);
+            this.guiTexture.pixelInset = new Rect(this.screenx * this.xp, this.screeny * this.yp, this.screeny * this.xs, this.screeny * this.ys);
             if (this.center)
             {
-                ((Component)this).guiTexture.pixelInset = new Rect(this.screenx * this.xp - ((Component)this).guiTexture.pixelInset.width / 2, this.screeny * this.yp - ((Component)this).guiTexture.pixelInset.height / 2, this.screeny * this.xs, this.screeny * this.ys);
+                this.guiTexture.pixelInset = new Rect(this.screenx * this.xp - this.guiTexture.pixelInset.width / 2, this.screeny * this.yp - this.guiTexture.pixelInset.height / 2, this.screeny * this.xs, this.screeny * this.ys);
             }
         }
         else
         {
-            ((Component)this).guiTexture.pixelInset = new Rect(this.screenx * this.xp, this.screeny * this.yp, this.screenx * this.xs, this.screeny * this.ys);
+            this.guiTexture.pixelInset = new Rect(this.screenx * this.xp, this.screeny * this.yp, this.screenx * this.xs, this.screeny * this.ys);
             if (this.center)
             {
-                ((Component)this).guiTexture.pixelInset = new Rect(this.screenx * this.xp - ((Component)this).guiTexture.pixelInset.width / 2, this.screeny * this.yp - ((Component)this).guiTexture.pixelInset.height / 2, this.screenx * this.xs, this.screeny * this.ys);
+                this.guiTexture.pixelInset = new Rect(this.screenx * this.xp - this.guiTexture.pixelInset.width / 2, this.screeny * this.yp - this.guiTexture.pixelInset.height / 2, this.screenx * this.xs, this.screeny * this.ys);
             }
         }
     }
@@ -56,48 +56,48 @@ public virtual void Update()
         if (this.center && !this.centered)
         {
             this.centered = true;
-            x = ((Component)this).guiTexture.pixelInset.x - ((Component)this).guiTexture.pixelInset.width / 2;
-            pixelInset = ((Component)this).guiTexture.pixelInset;
+            x = this.guiTexture.pixelInset.x - this.guiTexture.pixelInset.width / 2;
+            pixelInset = this.guiTexture.pixelInset;
             float x2;
             pixelInset.x = x2 = x;
             Rect pixelInset7;
-            ((Component)this).guiTexture.pixelInset = pixelInset7 = pixelInset;
-            y = ((Component)this).guiTexture.pixelInset.y - ((Component)this).guiTexture.pixelInset.height / 2;
-            pixelInset2 = ((Component)this).guiTexture.pixelInset;
+            this.guiTexture.pixelInset = pixelInset7 = pixelInset;
+            y = this.guiTexture.pixelInset.y - this.guiTexture.pixelInset.height / 2;
+            pixelInset2 = this.guiTexture.pixelInset;
             float y2;
             pixelInset2.y = y2 = y;
             Rect pixelInset8;
-            ((Component)this).guiTexture.pixelInset = pixelInset8 = pixelInset2;
+            this.guiTexture.pixelInset = pixelInset8 = pixelInset2;
         }
         if (this.fixedsize)
         {
             height = this.screeny * this.xs;
-            pixelInset3 = ((Component)this).guiTexture.pixelInset;
+            pixelInset3 = this.guiTexture.pixelInset;
             float width3;
             pixelInset3.width = width3 = height;
             Rect pixelInset9;
-            ((Component)this).guiTexture.pixelInset = pixelInset9 = pixelInset3;
+            this.guiTexture.pixelInset = pixelInset9 = pixelInset3;
             height2 = this.screeny * this.ys;
-            pixelInset4 = ((Component)this).guiTexture.pixelInset;
+            pixelInset4 = this.guiTexture.pixelInset;
             float height3;
             pixelInset4.height = height3 = height2;
             Rect pixelInset10;
-            ((Component)this).guiTexture.pixelInset = pixelInset10 = pixelInset4;
+            this.guiTexture.pixelInset = pixelInset10 = pixelInset4;
         }
         else
         {
             width = this.screenx * this.xs;
-            pixelInset5 = ((Component)this).guiTexture.pixelInset;
+            pixelInset5 = this.guiTexture.pixelInset;
             float width4;
             pixelInset5.width = width4 = width;
             Rect pixelInset11;
-            ((Component)this).guiTexture.pixelInset = pixelInset11 = pixelInset5;
+            this.guiTexture.pixelInset = pixelInset11 = pixelInset5;
             width2 = this.screeny * this.ys;
-            pixelInset6 = ((Component)this).guiTexture.pixelInset;
+            pixelInset6 = this.guiTexture.pixelInset;
             float height4;
             pixelInset6.height = height4 = width2;
             Rect pixelInset12;
-            ((Component)this).guiTexture.pixelInset = pixelInset12 = pixelInset6;
+            this.guiTexture.pixelInset = pixelInset12 = pixelInset6;
         }
     }
 }

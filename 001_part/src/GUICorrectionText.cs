@@ -12,14 +12,14 @@ public virtual void OnEnable()
 {
     if (this.ned_resize)
     {
-        MonoBehaviour.print((object)"Resized");
+        print("Resized");
         this.sizet = 2.5f;
         int num = 0;
-        Color color = ((Component)this).guiText.color;
+        Color color = this.guiText.color;
         float a;
         color.a = a = (float)num;
         Color color2;
-        ((Component)this).guiText.color = color2 = color;
+        this.guiText.color = color2 = color;
     }
 }
 
@@ -27,26 +27,26 @@ public virtual void Update()
 {
     this.screeny = (float)(Screen.height / 10);
     this.screenx = (float)(Screen.width / 10);
-    ((Component)this).guiText.pixelOffset = new Vector2(this.screenx * this.xp, this.screeny * this.yp);
-    ((Component)this).guiText.fontSize = (int)(this.screeny * this.sizet);
+    this.guiText.pixelOffset = new Vector2(this.screenx * this.xp, this.screeny * this.yp);
+    this.guiText.fontSize = (int)(this.screeny * this.sizet);
 }
 
 public virtual IEnumerator Naezd()
 {
-    MonoBehaviour.print((object)"NAEZD");
+    print("NAEZD");
     int num = 0;
     while (20 > num)
     {
         this.sizet = this.sizet - 0.1f;
         float a;
-        float alpha = a = ((Component)this).guiText.color.a + 0.05f;
+        float alpha = a = this.guiText.color.a + 0.05f;
         Color color;
-        Color color2 = color = ((Component)this).guiText.color;
+        Color color2 = color = this.guiText.color;
         float a2;
         color2.a = a2 = alpha;
         Color color3;
-        ((Component)this).guiText.color = color3 = color2;
-        yield return (object)new WaitForSeconds(0.01f);
+        this.guiText.color = color3 = color2;
+        yield return new WaitForSeconds(0.01f);
         num++;
     }
 }

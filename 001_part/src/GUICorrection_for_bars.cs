@@ -15,18 +15,18 @@ public virtual void Update()
     this.screenx = (float)(Screen.width / 10);
     if (this.fixedsize)
     {
-        ((Component)this).guiTexture.pixelInset = new Rect(this.screenx * this.xp, this.screeny * this.yp, this.screeny * this.xs, this.screeny * this.ys);
+        this.guiTexture.pixelInset = new Rect(this.screenx * this.xp, this.screeny * this.yp, this.screeny * this.xs, this.screeny * this.ys);
         if (this.center)
         {
-            ((Component)this).guiTexture.pixelInset = new Rect(this.screenx * this.xp - ((Component)this).guiTexture.pixelInset.width / 2, this.screeny * this.yp - ((Component)this).guiTexture.pixelInset.height / 2, this.screeny * this.xs, this.screeny * this.ys);
+            this.guiTexture.pixelInset = new Rect(this.screenx * this.xp - this.guiTexture.pixelInset.width / 2, this.screeny * this.yp - this.guiTexture.pixelInset.height / 2, this.screeny * this.xs, this.screeny * this.ys);
         }
     }
     else
     {
-        ((Component)this).guiTexture.pixelInset = new Rect(this.screenx * this.xp, this.screeny * this.yp, this.screenx * this.xs, this.screeny * this.ys);
+        this.guiTexture.pixelInset = new Rect(this.screenx * this.xp, this.screeny * this.yp, this.screenx * this.xs, this.screeny * this.ys);
         if (this.center)
         {
-            ((Component)this).guiTexture.pixelInset = new Rect(this.screenx * this.xp - ((Component)this).guiTexture.pixelInset.width / 2, this.screeny * this.yp - ((Component)this).guiTexture.pixelInset.height / 2, this.screenx * this.xs, this.screeny * this.ys);
+            this.guiTexture.pixelInset = new Rect(this.screenx * this.xp - this.guiTexture.pixelInset.width / 2, this.screeny * this.yp - this.guiTexture.pixelInset.height / 2, this.screenx * this.xs, this.screeny * this.ys);
         }
     }
 }

@@ -55,51 +55,51 @@ public virtual void Update()
         Rect pixelInset3;
         float y2;
         Rect pixelInset4;
-        ((Component)this).guiTexture.pixelInset = new Rect(this.cam.WorldToScreenPoint(this.WorldPos).x - (float)(Screen.width / 2) - ((Component)this).guiTexture.pixelInset.width / 2, this.cam.WorldToScreenPoint(this.WorldPos).y - (float)(Screen.height / 2), this.screeny * this.xs * this.size, this.screeny * this.ys * this.size);
+        this.guiTexture.pixelInset = new Rect(this.cam.WorldToScreenPoint(this.WorldPos).x - (float)(Screen.width / 2) - this.guiTexture.pixelInset.width / 2, this.cam.WorldToScreenPoint(this.WorldPos).y - (float)(Screen.height / 2), this.screeny * this.xs * this.size, this.screeny * this.ys * this.size);
         if (this.root_pos)
         {
-            x = ((Component)((Component)this).transform.root).guiTexture.pixelInset.x;
-            pixelInset = ((Component)this).guiTexture.pixelInset;
+            x = ((Component)this.transform.root).guiTexture.pixelInset.x;
+            pixelInset = this.guiTexture.pixelInset;
             float x3;
             pixelInset.x = x3 = x;
             Rect pixelInset5;
-            ((Component)this).guiTexture.pixelInset = pixelInset5 = pixelInset;
-            y = ((Component)((Component)this).transform.root).guiTexture.pixelInset.y;
-            pixelInset2 = ((Component)this).guiTexture.pixelInset;
+            this.guiTexture.pixelInset = pixelInset5 = pixelInset;
+            y = ((Component)this.transform.root).guiTexture.pixelInset.y;
+            pixelInset2 = this.guiTexture.pixelInset;
             float y3;
             pixelInset2.y = y3 = y;
             Rect pixelInset6;
-            ((Component)this).guiTexture.pixelInset = pixelInset6 = pixelInset2;
+            this.guiTexture.pixelInset = pixelInset6 = pixelInset2;
         }
-        x2 = ((Component)this).guiTexture.pixelInset.y + this.screeny * this.correct.y;
-        pixelInset3 = ((Component)this).guiTexture.pixelInset;
+        x2 = this.guiTexture.pixelInset.y + this.screeny * this.correct.y;
+        pixelInset3 = this.guiTexture.pixelInset;
         float y4;
         pixelInset3.y = y4 = x2;
         Rect pixelInset7;
-        ((Component)this).guiTexture.pixelInset = pixelInset7 = pixelInset3;
-        y2 = ((Component)this).guiTexture.pixelInset.x + this.screenx * this.correct.x;
-        pixelInset4 = ((Component)this).guiTexture.pixelInset;
+        this.guiTexture.pixelInset = pixelInset7 = pixelInset3;
+        y2 = this.guiTexture.pixelInset.x + this.screenx * this.correct.x;
+        pixelInset4 = this.guiTexture.pixelInset;
         float x4;
         pixelInset4.x = x4 = y2;
         Rect pixelInset8;
-        ((Component)this).guiTexture.pixelInset = pixelInset8 = pixelInset4;
+        this.guiTexture.pixelInset = pixelInset8 = pixelInset4;
     }
     else
     {
         if (this.fixedsize)
         {
-            ((Component)this).guiTexture.pixelInset = new Rect(this.screenx * this.xp, this.screeny * this.yp, this.screeny * this.xs * this.size, this.screeny * this.ys * this.size);
+            this.guiTexture.pixelInset = new Rect(this.screenx * this.xp, this.screeny * this.yp, this.screeny * this.xs * this.size, this.screeny * this.ys * this.size);
             if (this.center)
             {
-                ((Component)this).guiTexture.pixelInset = new Rect(this.screenx * this.xp - ((Component)this).guiTexture.pixelInset.width / 2, this.screeny * this.yp - ((Component)this).guiTexture.pixelInset.height / 2, this.screeny * this.xs * this.size, this.screeny * this.ys * this.size);
+                this.guiTexture.pixelInset = new Rect(this.screenx * this.xp - this.guiTexture.pixelInset.width / 2, this.screeny * this.yp - this.guiTexture.pixelInset.height / 2, this.screeny * this.xs * this.size, this.screeny * this.ys * this.size);
             }
         }
         else
         {
-            ((Component)this).guiTexture.pixelInset = new Rect(this.screenx * this.xp, this.screeny * this.yp, this.screenx * this.xs * this.size, this.screeny * this.ys * this.size);
+            this.guiTexture.pixelInset = new Rect(this.screenx * this.xp, this.screeny * this.yp, this.screenx * this.xs * this.size, this.screeny * this.ys * this.size);
             if (this.center)
             {
-                ((Component)this).guiTexture.pixelInset = new Rect(this.screenx * this.xp - ((Component)this).guiTexture.pixelInset.width / 2, this.screeny * this.yp - ((Component)this).guiTexture.pixelInset.height / 2, this.screenx * this.xs * this.size, this.screeny * this.ys * this.size);
+                this.guiTexture.pixelInset = new Rect(this.screenx * this.xp - this.guiTexture.pixelInset.width / 2, this.screeny * this.yp - this.guiTexture.pixelInset.height / 2, this.screenx * this.xs * this.size, this.screeny * this.ys * this.size);
             }
         }
     }
@@ -114,26 +114,26 @@ public virtual IEnumerator Scaling()
     float s = 0;
     while (30f > s)
     {
-        x = ((Component)this).transform.localScale.x + 0.01f;
-        localScale2 = ((Component)this).transform.localScale;
+        x = this.transform.localScale.x + 0.01f;
+        localScale2 = this.transform.localScale;
         float x2;
         localScale2.x = x2 = x;
         Vector3 localScale6;
-        ((Component)this).transform.localScale = localScale6 = localScale2;
-        y = ((Component)this).transform.localScale.y + 0.01f;
-        localScale4 = ((Component)this).transform.localScale;
+        this.transform.localScale = localScale6 = localScale2;
+        y = this.transform.localScale.y + 0.01f;
+        localScale4 = this.transform.localScale;
         float y2;
         localScale4.y = y2 = y;
         Vector3 localScale7;
-        ((Component)this).transform.localScale = localScale7 = localScale4;
-        yield return (object)new WaitForSeconds(0.01f);
+        this.transform.localScale = localScale7 = localScale4;
+        yield return new WaitForSeconds(0.01f);
         s += 1;
     }
 }
 
 public virtual void NewSize(Vector4 s)
 {
-    MonoBehaviour.print((object)s);
+    print(s);
     this.size = 1 / s.w;
     if (0.3f > this.size)
     {
@@ -150,8 +150,8 @@ public virtual void NewSize(Vector4 s)
 
 public virtual IEnumerator Timer()
 {
-    yield return (object)new WaitForSeconds(this.time_des);
-    UnityEngine.Object.Destroy((UnityEngine.Object)((Component)this).gameObject);
+    yield return new WaitForSeconds(this.time_des);
+    UnityEngine.Object.Destroy((UnityEngine.Object)this.gameObject);
 }
 public virtual void Main(){}
 }

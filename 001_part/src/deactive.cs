@@ -7,7 +7,7 @@ public class deactive : MonoBehaviour
     public deactive() {
     }
     public void Awake() {
-        ((Renderer)(((Component) transform).GetComponent<Renderer>())).enabled = false;
+        transform.GetComponent<Renderer>().enabled = false;
     }
     public void Update() {
     }

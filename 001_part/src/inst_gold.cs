@@ -16,7 +16,7 @@ public class inst_gold : MonoBehaviour {
     this.coins = 10;
   }
 
-  public virtual new void Awake() {
+  public virtual void Awake() {
     this.StartCoroutine("inst");
   }
 

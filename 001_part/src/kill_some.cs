@@ -14,24 +14,24 @@ public class kill_some : MonoBehaviour {
     this.can_send_lose = true;
   }
 
-  public virtual new void Awake() {
+  public virtual void Awake() {
     this.player = GameObject.FindGameObjectWithTag("Player");
-    this.bar = ((GUITexture)this.transform.Find("bar").guiTexture);
-    this.runer = ((GameObject)this.transform.Find("enemy_runer").gameObject);
+    this.bar = this.transform.Find("bar").guiTexture;
+    this.runer = this.transform.Find("enemy_runer").gameObject;
   }
 
-  public virtual new void Update() {
+  public virtual void Update() {
     if (runer != null) {
       this.dist = Vector3.Distance(runer.transform.position, player.transform.position) / (this.max_dist / 100);
       this.bar.SendMessage("AddSize", this.dist, SendMessageOptions.DontRequireReceiver);
-      if (((Vector3.Distance(runer.transform.position, player.transform.position) > this.max_dist) && this.can_send_lose)) {
+      if (Vector3.Distance(runer.transform.position, player.transform.position) > this.max_dist && this.can_send_lose) {
         this.can_send_lose = false;
         this.transform.root.gameObject.SendMessage("lose", SendMessageOptions.DontRequireReceiver);
       }
     }
   }
 
-  public virtual new void IamDead() {
+  public virtual void IamDead() {
     if (this.can_send_lose) {
       this.can_send_lose = false;
       this.transform.root.gameObject.SendMessage("ready", SendMessageOptions.DontRequireReceiver);

@@ -11,13 +11,13 @@ public class kills_manager : MonoBehaviour {
     this.need_kills = 10;
   }
 
-  public virtual new void Awake() {
+  public virtual void Awake() {
     this.manager = GameObject.FindGameObjectWithTag("manager");
-    this.kills_nums = ((GUIText)this.transform.Find("nums").guiText);
+    this.kills_nums = this.transform.Find("nums").guiText;
     this.kills_nums.text = System.Convert.ToString(this.need_kills);
   }
 
-  public virtual new void kill() {
+  public virtual void kill() {
     this.need_kills -= 1;
     if (this.need_kills < 0) {
       this.need_kills = 0;

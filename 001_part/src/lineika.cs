@@ -7,11 +7,11 @@ public class lineika : MonoBehaviour {
   public lineika() {
   }
 
-  public virtual new void Awake() {
+  public virtual void Awake() {
     this.pl = GameObject.FindGameObjectWithTag("Player");
   }
 
-  public virtual new void Update() {
+  public virtual void Update() {
     print(Vector3.Distance(this.transform.position, this.pl.transform.position));
   }
 

@@ -6,7 +6,7 @@ public class load_menu : MonoBehaviour {
   public load_menu() {
   }
 
-  public virtual new void Awake() {
+  public virtual void Awake() {
     if (!PlayerPrefs.HasKey("Tuorial")) {
       Application.LoadLevel("tutorial");
     }
@@ -15,7 +15,7 @@ public class load_menu : MonoBehaviour {
     }
   }
 
-  public virtual new void Update() {
+  public virtual void Update() {
   }
 
   static public void Main() {

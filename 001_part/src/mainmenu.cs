@@ -24,7 +24,7 @@ public class mainmenu : MonoBehaviour {
     this.menu_state = "first";
   }
 
-  public virtual new void Awake() {
+  public virtual void Awake() {
     this.start = ((Transform)GameObject.FindGameObjectWithTag("menu_splash").transform);
     this.enter = ((GUITexture)this.start.Find("enter").guiTexture);
     this.fade_effect = ((GUITexture)this.start.Find("splash_screen").guiTexture);
@@ -42,7 +42,7 @@ public class mainmenu : MonoBehaviour {
     this.StartCoroutine("EnterFade");
   }
 
-  public virtual new void Update() {
+  public virtual void Update() {
     {
       int i = 0;
       Touch[] fingers = Input.touches;

@@ -12,11 +12,11 @@ public class map_money : MonoBehaviour {
   public map_money() {
   }
 
-  public virtual new void Awake() {
+  public virtual void Awake() {
     this.analitics = GameObject.FindGameObjectWithTag("analitics");
   }
 
-  public virtual new void Update() {
+  public virtual void Update() {
     this.transform.Rotate((this.vec * Time.deltaTime));
   }
 

@@ -12,8 +12,8 @@ public class money : MonoBehaviour
 	public virtual void Awake()
 	{
 		this.gamemanager = GameObject.FindGameObjectWithTag("manager");
-		transform.root.rigidbody.AddForce(new Vector3(Random.Range((-10), 10), Random.Range(15, 20), Random.Range((-10), 10)), ForceMode.Impulse);
-		transform.root.rigidbody.AddTorque(new Vector3(Random.Range((-10), 10), Random.Range(15, 20), Random.Range((-10), 10)), ForceMode.Impulse);
+		transform.root.rigidbody.AddForce(new Vector3(Random.Range(-10, 10), Random.Range(15, 20), Random.Range(-10, 10)), ForceMode.Impulse);
+		transform.root.rigidbody.AddTorque(new Vector3(Random.Range(-10, 10), Random.Range(15, 20), Random.Range(-10, 10)), ForceMode.Impulse);
 	}
 
 	public virtual void OnTriggerEnter(Collider other)
