@@ -14,19 +14,16 @@ public virtual void OnEnable()
     {
         print("Resized");
         this.sizet = 2.5f;
-        int num = 0;
         Color color = this.guiText.color;
-        float a;
-        color.a = a = (float)num;
-        Color color2;
-        this.guiText.color = color2 = color;
+        color.a = 0;
+        this.guiText.color = color;
     }
 }
 
 public virtual void Update()
 {
-    this.screeny = (float)(Screen.height / 10);
-    this.screenx = (float)(Screen.width / 10);
+    this.screeny = Screen.height / 10;
+    this.screenx = Screen.width / 10;
     this.guiText.pixelOffset = new Vector2(this.screenx * this.xp, this.screeny * this.yp);
     this.guiText.fontSize = (int)(this.screeny * this.sizet);
 }
@@ -34,20 +31,13 @@ public virtual void Update()
 public virtual IEnumerator Naezd()
 {
     print("NAEZD");
-    int num = 0;
-    while (20 > num)
+    for (int i = 0; i < 20; i++)
     {
         this.sizet = this.sizet - 0.1f;
-        float a;
-        float alpha = a = this.guiText.color.a + 0.05f;
-        Color color;
-        Color color2 = color = this.guiText.color;
-        float a2;
-        color2.a = a2 = alpha;
-        Color color3;
-        this.guiText.color = color3 = color2;
+        Color color = this.guiText.color;
+        color.a = color.a + 0.05f;
+        this.guiText.color = color;
         yield return new WaitForSeconds(0.01f);
-        num++;
     }
 }
 

@@ -11,8 +11,8 @@ private float screenx;
 private float screeny;
 public virtual void Update()
 {
-    this.screeny = (float)(Screen.height / 10);
-    this.screenx = (float)(Screen.width / 10);
+    this.screeny = Screen.height / 10;
+    this.screenx = Screen.width / 10;
     if (this.fixedsize)
     {
         this.guiTexture.pixelInset = new Rect(this.screenx * this.xp, this.screeny * this.yp, this.screeny * this.xs, this.screeny * this.ys);
@@ -33,7 +33,7 @@ public virtual void Update()
 
 public virtual void AddSize(float size)
 {
-    this.xs = (float)0.0240f * size;
+    this.xs = 0.0240f * size;
     if (this.xs >= 2.4f)
     {
         this.xs = 2.4f;

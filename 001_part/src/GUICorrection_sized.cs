@@ -10,7 +10,7 @@ public bool WorldPosition;
 public Vector3 WorldPos;
 public Vector3 correct;
 public bool root_pos;
-private UnityEngine.Camera cam;
+private Camera cam;
 public bool fixedsize;
 public bool center;
 public float size;
@@ -43,46 +43,23 @@ public virtual void Awake()
 
 public virtual void Update()
 {
-    this.screeny = (float)(Screen.height / 10);
-    this.screenx = (float)(Screen.width / 10);
+    this.screeny = Screen.height / 10;
+    this.screenx = Screen.width / 10;
     if (this.WorldPosition)
     {
-        float x;
+        this.guiTexture.pixelInset = new Rect(this.cam.WorldToScreenPoint(this.WorldPos).x - Screen.width / 2 - this.guiTexture.pixelInset.width / 2, this.cam.WorldToScreenPoint(this.WorldPos).y - Screen.height / 2, this.screeny * this.xs * this.size, this.screeny * this.ys * this.size);
         Rect pixelInset;
-        float y;
-        Rect pixelInset2;
-        float x2;
-        Rect pixelInset3;
-        float y2;
-        Rect pixelInset4;
-        this.guiTexture.pixelInset = new Rect(this.cam.WorldToScreenPoint(this.WorldPos).x - (float)(Screen.width / 2) - this.guiTexture.pixelInset.width / 2, this.cam.WorldToScreenPoint(this.WorldPos).y - (float)(Screen.height / 2), this.screeny * this.xs * this.size, this.screeny * this.ys * this.size);
         if (this.root_pos)
         {
-            x = ((Component)this.transform.root).guiTexture.pixelInset.x;
             pixelInset = this.guiTexture.pixelInset;
-            float x3;
-            pixelInset.x = x3 = x;
-            Rect pixelInset5;
-            this.guiTexture.pixelInset = pixelInset5 = pixelInset;
-            y = ((Component)this.transform.root).guiTexture.pixelInset.y;
-            pixelInset2 = this.guiTexture.pixelInset;
-            float y3;
-            pixelInset2.y = y3 = y;
-            Rect pixelInset6;
-            this.guiTexture.pixelInset = pixelInset6 = pixelInset2;
+            pixelInset.x = this.transform.root.guiTexture.pixelInset.x;
+            pixelInset.y = this.transform.root.guiTexture.pixelInset.y;
+            this.guiTexture.pixelInset = pixelInset;
         }
-        x2 = this.guiTexture.pixelInset.y + this.screeny * this.correct.y;
-        pixelInset3 = this.guiTexture.pixelInset;
-        float y4;
-        pixelInset3.y = y4 = x2;
-        Rect pixelInset7;
-        this.guiTexture.pixelInset = pixelInset7 = pixelInset3;
-        y2 = this.guiTexture.pixelInset.x + this.screenx * this.correct.x;
-        pixelInset4 = this.guiTexture.pixelInset;
-        float x4;
-        pixelInset4.x = x4 = y2;
-        Rect pixelInset8;
-        this.guiTexture.pixelInset = pixelInset8 = pixelInset4;
+        pixelInset = this.guiTexture.pixelInset;
+        pixelInset.y = pixelInset.y + this.screeny * this.correct.y;
+        pixelInset.x = pixelInset.x + this.screenx * this.correct.x;
+        this.guiTexture.pixelInset = pixelInset;
     }
     else
     {
@@ -107,25 +84,13 @@ public virtual void Update()
 
 public virtual IEnumerator Scaling()
 {
-    Vector3 localScale2;
-    float x;
-    Vector3 localScale4;
-    float y;
     float s = 0;
     while (30f > s)
     {
-        x = this.transform.localScale.x + 0.01f;
-        localScale2 = this.transform.localScale;
-        float x2;
-        localScale2.x = x2 = x;
-        Vector3 localScale6;
-        this.transform.localScale = localScale6 = localScale2;
-        y = this.transform.localScale.y + 0.01f;
-        localScale4 = this.transform.localScale;
-        float y2;
-        localScale4.y = y2 = y;
-        Vector3 localScale7;
-        this.transform.localScale = localScale7 = localScale4;
+        Vector3 localScale = this.transform.localScale;
+        localScale.x = localScale.x + 0.01f;
+        localScale.y = localScale.y + 0.01f;
+        this.transform.localScale = localScale;
         yield return new WaitForSeconds(0.01f);
         s += 1;
     }
@@ -151,7 +116,7 @@ public virtual void NewSize(Vector4 s)
 public virtual IEnumerator Timer()
 {
     yield return new WaitForSeconds(this.time_des);
-    UnityEngine.Object.Destroy((UnityEngine.Object)this.gameObject);
+    Destroy(this.gameObject);
 }
 public virtual void Main(){}
 }
