@@ -40,8 +40,8 @@ public class Mission_Manager : MonoBehaviour
     public Mission_Manager() {
     }
     public void Awake() {
-        manager = ((GameObject)(GameObject.FindGameObjectWithTag("manager")));
-        way_helper = ((NavMeshAgent)(((Transform)(GameObject.FindGameObjectWithTag("Player").transform.root.Find("way"))).gameObject.GetComponent<NavMeshAgent>()));
+        manager = GameObject.FindGameObjectWithTag("manager");
+        way_helper = GameObject.FindGameObjectWithTag("Player").transform.root.Find("way").gameObject.GetComponent<NavMeshAgent>();
         way_helper.updatePosition = false;
         way_helper.updateRotation = true;
         repair_mission = transform.Find("repair");
@@ -50,7 +50,7 @@ public class Mission_Manager : MonoBehaviour
         going_mission = transform.Find("going");
         kills_mission = transform.Find("kills");
         killsome_mission = transform.Find("kill_some");
-        collect_nums = ((GUIText)(((Transform)(collect_mission.Find("nums"))).guiText));
+        collect_nums = collect_mission.Find("nums").guiText;
         if (killsome_mission.gameObject.activeInHierarchy)
         {
             way_helper.gameObject.SetActive(false);
@@ -69,40 +69,32 @@ public class Mission_Manager : MonoBehaviour
         }
         if (repair_mission.gameObject.activeInHierarchy)
         {
-            repair_mission_objects = ((Rigidbody[])(repair_mission.gameObject.GetComponentsInChildren<Rigidbody>()));
-            index_mission = ((Rigidbody[])(repair_mission_objects)).Length;
+            repair_mission_objects = repair_mission.gameObject.GetComponentsInChildren<Rigidbody>();
+            index_mission = repair_mission_objects.Length;
+            foreach (Rigidbody repair_object in repair_mission_objects)
             {
-                var itemArray3 = repair_mission_objects;
-                for (int itemIndex3 = 0; itemIndex3 < itemArray3.Length; ++itemIndex3)
-                {
-                    var i = itemArray3[itemIndex3];
-                    i.gameObject.SetActive(false);
-                }
+                repair_object.gameObject.SetActive(false);
             }
             repair_mission_objects[0].gameObject.SetActive(true);
-            way_helper.SetDestination(((Transform)(((Rigidbody)(repair_mission_objects[0]))).transform).position);
+            way_helper.SetDestination(repair_mission_objects[0].transform.position);
         }
         if (collect_mission.gameObject.activeInHierarchy)
         {
             way_helper.gameObject.SetActive(false);
-            collect_mission_objects = ((Rigidbody[])(collect_mission.gameObject.GetComponentsInChildren<Rigidbody>()));
-            index_mission = ((Rigidbody[])(collect_mission_objects)).Length;
-            collect_nums.text = ((Rigidbody[])(collect_mission_objects)).Length.ToString();
+            collect_mission_objects = collect_mission.gameObject.GetComponentsInChildren<Rigidbody>();
+            index_mission = collect_mission_objects.Length;
+            collect_nums.text = collect_mission_objects.Length.ToString();
         }
         if (going_mission.gameObject.activeInHierarchy)
         {
-            going_mission_points = ((Rigidbody[])(going_mission.gameObject.GetComponentsInChildren<Rigidbody>()));
-            index_mission = ((Rigidbody[])(going_mission_points)).Length;
+            going_mission_points = going_mission.gameObject.GetComponentsInChildren<Rigidbody>();
+            index_mission = going_mission_points.Length;
+            foreach (Rigidbody point in going_mission_points)
             {
-                var itemArray4 = going_mission_points;
-                for (int itemIndex4 = 0; itemIndex4 < itemArray4.Length; ++itemIndex4)
-                {
-                    var i_1 = itemArray4[itemIndex4];
-                    i_1.gameObject.SetActive(false);
-                }
+                point.gameObject.SetActive(false);
             }
             going_mission_points[0].gameObject.SetActive(true);
-            way_helper.SetDestination(((Transform)(((Rigidbody)(going_mission_points[0]))).transform).position);
+            way_helper.SetDestination(going_mission_points[0].transform.position);
         }
         StartCoroutine("SetHelps");
     }
@@ -163,7 +155,7 @@ public class Mission_Manager : MonoBehaviour
                 if (index_mission != 0)
                 {
                     repair_mission_objects[repair_mission_objects.Length - index_mission].gameObject.SetActive(true);
-                    way_helper.SetDestination(((Transform)(((Rigidbody)(repair_mission_objects[repair_mission_objects.Length - index_mission]))).transform).position);
+                    way_helper.SetDestination(repair_mission_objects[repair_mission_objects.Length - index_mission].transform.position);
                 }
                 if (index_mission == 0)
                 {
@@ -187,7 +179,7 @@ public class Mission_Manager : MonoBehaviour
                 if (index_mission != 0)
                 {
                     going_mission_points[going_mission_points.Length - index_mission].gameObject.SetActive(true);
-                    way_helper.SetDestination(((Transform)(((Rigidbody)(going_mission_points[going_mission_points.Length - index_mission]))).transform).position);
+                    way_helper.SetDestination(going_mission_points[going_mission_points.Length - index_mission].transform.position);
                 }
                 if (index_mission == 0)
                 {

@@ -18,10 +18,9 @@ public class cross_hit_eff : MonoBehaviour
             yield return new WaitForSeconds(0.2F);
             if (guiTexture.color.a == 1)
             {
-                var _floatTmp33 = ((float)(0));
-                Color _floatTmp34 = guiTexture.color;
-                _floatTmp34.a = _floatTmp33;
-                var _floatTmp34_1 = guiTexture.color = _floatTmp34;
+                Color color = guiTexture.color;
+                color.a = 0;
+                guiTexture.color = color;
             }
         }
     }
