@@ -25,113 +25,90 @@ public class mainmenu : MonoBehaviour {
   }
 
   public virtual void Awake() {
-    this.start = ((Transform)GameObject.FindGameObjectWithTag("menu_splash").transform);
-    this.enter = ((GUITexture)this.start.Find("enter").guiTexture);
-    this.fade_effect = ((GUITexture)this.start.Find("splash_screen").guiTexture);
-    this.loading_screen = ((GUITexture)this.start.Find("loading").guiTexture);
+    this.start = GameObject.FindGameObjectWithTag("menu_splash").transform;
+    this.enter = this.start.Find("enter").guiTexture;
+    this.fade_effect = this.start.Find("splash_screen").guiTexture;
+    this.loading_screen = this.start.Find("loading").guiTexture;
     this.fade_effect.gameObject.SetActive(false);
-    this.fade_effect.transform.parent = (null as Transform);
+    this.fade_effect.transform.parent = null;
     this.loading_screen.gameObject.SetActive(false);
-    this.loading_screen.transform.parent = (null as Transform);
-    this.levels = ((Transform)GameObject.FindGameObjectWithTag("menu_levels").transform);
-    this.levelt = ((GUITexture)this.levels.Find("level1").guiTexture);
-    this.next = ((GUITexture)this.levels.Find("arrow_right").guiTexture);
-    this.back = ((GUITexture)this.levels.Find("arrow_left").guiTexture);
-    this.play = ((GUITexture)this.levels.Find("play").guiTexture);
+    this.loading_screen.transform.parent = null;
+    this.levels = GameObject.FindGameObjectWithTag("menu_levels").transform;
+    this.levelt = this.levels.Find("level1").guiTexture;
+    this.next = this.levels.Find("arrow_right").guiTexture;
+    this.back = this.levels.Find("arrow_left").guiTexture;
+    this.play = this.levels.Find("play").guiTexture;
     this.levels.gameObject.SetActive(false);
     this.StartCoroutine("EnterFade");
   }
 
   public virtual void Update() {
-    {
-      int i = 0;
-      Touch[] fingers = Input.touches;
-      for (; (i < fingers.Length); i++) {
-        Touch finger = fingers[i];
-        if (((this.menu_state == "first") && this.enter.HitTest(finger.position))) {
-          if ((finger.phase == TouchPhase.Began)) {
-            {
-              this.audio.PlayOneShot(this.enter_sound);
-              this.menu_state = "levels";
-              this.StartCoroutine("Fade");
-            }
-          }
+    foreach (Touch finger in Input.touches) {
+      if (this.menu_state == "first" && this.enter.HitTest(finger.position)) {
+        if (finger.phase == TouchPhase.Began) {
+          this.audio.PlayOneShot(this.enter_sound);
+          this.menu_state = "levels";
+          this.StartCoroutine("Fade");
         }
-        if ((this.menu_state == "levels")) {
-          if ((this.next.HitTest(finger.position) && (finger.phase == TouchPhase.Began))) {
-            {
-              this.audio.PlayOneShot(this.button_audio);
-              this.level += 1;
-              if ((this.level > 7)) {
-                this.level = 2;
-              }
-              this.levelt.texture = this.levelTextures[(this.level - 2)];
-            }
+      }
+      if (this.menu_state == "levels") {
+        if (this.next.HitTest(finger.position) && finger.phase == TouchPhase.Began) {
+          this.audio.PlayOneShot(this.button_audio);
+          this.level += 1;
+          if (this.level > 7) {
+            this.level = 2;
           }
-          if ((this.back.HitTest(finger.position) && (finger.phase == TouchPhase.Began))) {
-            {
-              this.audio.PlayOneShot(this.button_audio);
-              this.level += -1;
-              if ((this.level < 2)) {
-                this.level = 7;
-              }
-              this.levelt.texture = this.levelTextures[(this.level - 2)];
-            }
+          this.levelt.texture = this.levelTextures[this.level - 2];
+        }
+        if (this.back.HitTest(finger.position) && finger.phase == TouchPhase.Began) {
+          this.audio.PlayOneShot(this.button_audio);
+          this.level -= 1;
+          if (this.level < 2) {
+            this.level = 7;
           }
-          if ((this.play.HitTest(finger.position) && (finger.phase == TouchPhase.Began))) {
-            {
-              this.audio.PlayOneShot(this.button_audio);
-              this.StartCoroutine("LoadingFade");
-            }
-          }
+          this.levelt.texture = this.levelTextures[this.level - 2];
+        }
+        if (this.play.HitTest(finger.position) && finger.phase == TouchPhase.Began) {
+          this.audio.PlayOneShot(this.button_audio);
+          this.StartCoroutine("LoadingFade");
         }
       }
     }
-    if (((this.menu_state == "levels") && Input.GetKey(KeyCode.Escape))) {
+    if (this.menu_state == "levels" && Input.GetKey(KeyCode.Escape)) {
       this.menu_state = "first";
       this.start.gameObject.SetActive(true);
       this.levels.gameObject.SetActive(false);
     }
-    else if (((this.menu_state == "first") && Input.GetKey(KeyCode.Escape))) {
+    else if (this.menu_state == "first" && Input.GetKey(KeyCode.Escape)) {
       Application.Quit();
     }
   }
 
   public virtual IEnumerator EnterFade() {
     for (; ; ) {
-      {
-        int s = 0;
-        // render_enter_anim
-        for (; (s < 100); s++) {
-          Color enter_color = this.enter.color;
-          enter_color.a = this.enter.color.a - 0.01f;
-          this.enter.color = enter_color;
-          yield return new WaitForSeconds(0.005f);
-        }
+      // render_enter_anim
+      for (int s = 0; s < 100; s++) {
+        Color enter_color = this.enter.color;
+        enter_color.a = this.enter.color.a - 0.01f;
+        this.enter.color = enter_color;
+        yield return new WaitForSeconds(0.005f);
       }
-      {
-        int t = 0;
-        for (; (t < 100); t++) {
-          Color enter_color = this.enter.color;
-          enter_color.a = this.enter.color.a + 0.01f;
-          this.enter.color = enter_color;
-          yield return new WaitForSeconds(0.005f);
-        }
+      for (int t = 0; t < 100; t++) {
+        Color enter_color = this.enter.color;
+        enter_color.a = this.enter.color.a + 0.01f;
+        this.enter.color = enter_color;
+        yield return new WaitForSeconds(0.005f);
       }
     }
   }
 
   public virtual IEnumerator LoadingFade() {
     this.fade_effect.gameObject.SetActive(true);
-    {
-      int t = 0;
-      while ((t < 100)) {
-        Color fade_color = this.fade_effect.color;
-        fade_color.a = this.fade_effect.color.a + 0.01f;
-        this.fade_effect.color = fade_color;
-        yield return new WaitForSeconds(0.005f);
-        t++;
-      }
+    for (int t = 0; t < 100; t++) {
+      Color fade_color = this.fade_effect.color;
+      fade_color.a = this.fade_effect.color.a + 0.01f;
+      this.fade_effect.color = fade_color;
+      yield return new WaitForSeconds(0.005f);
     }
     this.loading_screen.gameObject.SetActive(true);
     yield return new WaitForSeconds(0.1f);
@@ -141,27 +118,19 @@ public class mainmenu : MonoBehaviour {
 
   public virtual IEnumerator Fade() {
     this.fade_effect.gameObject.SetActive(true);
-    {
-      int t = 0;
-      while ((t < 100)) {
-        Color fade_color = this.fade_effect.color;
-        fade_color.a = this.fade_effect.color.a + 0.01f;
-        this.fade_effect.color = fade_color;
-        yield return new WaitForSeconds(0.005f);
-        t++;
-      }
+    for (int t = 0; t < 100; t++) {
+      Color fade_color = this.fade_effect.color;
+      fade_color.a = this.fade_effect.color.a + 0.01f;
+      this.fade_effect.color = fade_color;
+      yield return new WaitForSeconds(0.005f);
     }
     this.start.gameObject.SetActive(false);
     this.levels.gameObject.SetActive(true);
-    {
-      int t = 0;
-      while ((t < 100)) {
-        Color fade_color = this.fade_effect.color;
-        fade_color.a = this.fade_effect.color.a - 0.01f;
-        this.fade_effect.color = fade_color;
-        yield return new WaitForSeconds(0.005f);
-        t++;
-      }
+    for (int t = 0; t < 100; t++) {
+      Color fade_color = this.fade_effect.color;
+      fade_color.a = this.fade_effect.color.a - 0.01f;
+      this.fade_effect.color = fade_color;
+      yield return new WaitForSeconds(0.005f);
     }
     this.fade_effect.gameObject.SetActive(false);
   }
