@@ -22,35 +22,23 @@ public class inst_gold : MonoBehaviour {
 
   public virtual IEnumerator inst() {
     if (this.goldb) {
-      {
-        int t = 0;
-        for (; (t < this.osn); t++) {
-          Object.Instantiate(this.gold, this.transform.position + Random.insideUnitSphere, Random.rotation);
-          yield return new WaitForSeconds(0.2f);
-        }
+      for (int t = 0; t < this.osn; t++) {
+        Object.Instantiate(this.gold, this.transform.position + Random.insideUnitSphere, Random.rotation);
+        yield return new WaitForSeconds(0.2f);
       }
-      {
-        int s = 0;
-        for (; (s < this.coins); s++) {
-          Object.Instantiate(this.coin, this.transform.position + Random.insideUnitSphere, Random.rotation);
-          yield return new WaitForSeconds(0.2f);
-        }
+      for (int s = 0; s < this.coins; s++) {
+        Object.Instantiate(this.coin, this.transform.position + Random.insideUnitSphere, Random.rotation);
+        yield return new WaitForSeconds(0.2f);
       }
     }
     else {
-      {
-        int t = 0;
-        for (; (t < this.osn); t++) {
-          Object.Instantiate(this.money, Random.insideUnitSphere * 10, Random.rotation);
-          yield return new WaitForSeconds(0.2f);
-        }
+      for (int t = 0; t < this.osn; t++) {
+        Object.Instantiate(this.money, Random.insideUnitSphere * 10, Random.rotation);
+        yield return new WaitForSeconds(0.2f);
       }
-      {
-        int s = 0;
-        for (; (s < this.coins); s++) {
-          Object.Instantiate(this.coin, Random.insideUnitSphere * 10, Random.rotation);
-          yield return new WaitForSeconds(0.2f);
-        }
+      for (int s = 0; s < this.coins; s++) {
+        Object.Instantiate(this.coin, Random.insideUnitSphere * 10, Random.rotation);
+        yield return new WaitForSeconds(0.2f);
       }
     }
   }

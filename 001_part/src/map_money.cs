@@ -17,30 +17,26 @@ public class map_money : MonoBehaviour {
   }
 
   public virtual void Update() {
-    this.transform.Rotate((this.vec * Time.deltaTime));
+    this.transform.Rotate(this.vec * Time.deltaTime);
   }
 
   public virtual IEnumerator GetMoney(Vector3 point) {
-    if ((this.analitics != null)) {
+    if (this.analitics != null) {
       this.analitics.SendMessage("SetCategory", "MapBonus", SendMessageOptions.DontRequireReceiver);
       this.analitics.SendMessage("SendEventMy", "GetBonusMoney", SendMessageOptions.DontRequireReceiver);
     }
     this.vec.y = 200;
-    this.dir = (point - this.transform.position);
+    this.dir = point - this.transform.position;
     this.dist = Vector3.Distance(point, this.transform.position);
     print(Mathf.CeilToInt(this.dist));
     this.dir.Normalize();
     print(this.dir);
-    {
-      int t = 0;
-      while ((t < (this.dist - 2))) {
-        this.transform.position = (this.transform.position + this.dir);
-        yield return new WaitForSeconds(0.01f);
-        t++;
-      }
+    for (int t = 0; t < this.dist - 2; t++) {
+      this.transform.position = this.transform.position + this.dir;
+      yield return new WaitForSeconds(0.01f);
     }
     Object.Instantiate(this.firework, this.transform.position, Quaternion.identity);
-    PlayerPrefs.SetInt("baks", (PlayerPrefs.GetInt("baks") + 50));
+    PlayerPrefs.SetInt("baks", PlayerPrefs.GetInt("baks") + 50);
     Object.Destroy(this.gameObject);
   }
 
