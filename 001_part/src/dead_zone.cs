@@ -10,9 +10,9 @@ public class dead_zone : MonoBehaviour
     public void Start() {
     }
     public void OnCollisionEnter (Collision others) {
-        foreach (var item in others.contacts)
+        foreach (ContactPoint contact in others.contacts)
         {
-            ((ContactPoint)(item)).otherCollider.gameObject.SendMessage("Dead", 1000);
+            contact.otherCollider.gameObject.SendMessage("Dead", 1000);
         }
     }
 }
