@@ -201,73 +201,73 @@ public class menu_map : MonoBehaviour {
 		mission_window.gameObject.SetActive( false );
 		cam = GameObject.FindGameObjectWithTag( "MainCamera" ).GetComponent<Camera>() ;
 		gui_all = GameObject.FindGameObjectWithTag( "GUI" );
-		fuel_gui = ((Transform)gui_all.transform.Find("fuel")).guiTexture;
-		fuel_red = ((Transform)gui_all.transform.Find("fuel_red")).guiTexture;
-		open_shop_button = ((Transform)gui_all.transform.Find("shop")).guiTexture;
-		loading_splash = ((Transform)gui_all.transform.Find("loading")).guiTexture;
-		natif_ico = ((Transform)gui_all.transform.Find("natif_ico")).guiTexture;
+		fuel_gui = gui_all.transform.Find("fuel").guiTexture;
+		fuel_red = gui_all.transform.Find("fuel_red").guiTexture;
+		open_shop_button = gui_all.transform.Find("shop").guiTexture;
+		loading_splash = gui_all.transform.Find("loading").guiTexture;
+		natif_ico = gui_all.transform.Find("natif_ico").guiTexture;
 		no_fuel_window = gui_all.transform.Find( "window_notfuel" );
-		time_text = ((Transform)no_fuel_window.Find("time")).guiText;
-		full_tank = ((Transform)no_fuel_window.Find("full_tank")).guiTexture;
-		close_fuel_window = ((Transform)no_fuel_window.Find("close_button")).guiTexture;
+		time_text = no_fuel_window.Find("time").guiText;
+		full_tank = no_fuel_window.Find("full_tank").guiTexture;
+		close_fuel_window = no_fuel_window.Find("close_button").guiTexture;
 		no_money_window = gui_all.transform.Find( "window_nomoney" );
-		offer_text_money = ((Transform)no_money_window.Find("deal")).guiText;
-		shop_button = ((Transform)no_money_window.Find("shop")).guiTexture;
-		offer_button = ((Transform)no_money_window.Find("offer")).guiTexture;
-		close_nomoney_window = ((Transform)no_money_window.Find("close_button")).guiTexture;
-		offer_ico_money = ((Transform)no_money_window.Find("offer_ico")).guiTexture;
+		offer_text_money = no_money_window.Find("deal").guiText;
+		shop_button = no_money_window.Find("shop").guiTexture;
+		offer_button = no_money_window.Find("offer").guiTexture;
+		close_nomoney_window = no_money_window.Find("close_button").guiTexture;
+		offer_ico_money = no_money_window.Find("offer_ico").guiTexture;
 		no_gold_window = gui_all.transform.Find( "window_nogold" );
-		offer_gold_text = ((Transform)no_gold_window.Find("deal")).guiText;
-		shop_gold_button = ((Transform)no_gold_window.Find("shop")).guiTexture;
-		offer_gold_button = ((Transform)no_gold_window.Find("offer")).guiTexture;
-		close_nogold_window = ((Transform)no_gold_window.Find("close_button")).guiTexture;
-		offer_ico_gold = ((Transform)no_gold_window.Find("offer_ico")).guiTexture;
-		shop_window = ((Transform)gui_all.transform.Find("window_shop")).gameObject;
+		offer_gold_text = no_gold_window.Find("deal").guiText;
+		shop_gold_button = no_gold_window.Find("shop").guiTexture;
+		offer_gold_button = no_gold_window.Find("offer").guiTexture;
+		close_nogold_window = no_gold_window.Find("close_button").guiTexture;
+		offer_ico_gold = no_gold_window.Find("offer_ico").guiTexture;
+		shop_window = gui_all.transform.Find("window_shop").gameObject;
 		weapons_privot = shop_window.transform.Find("weapons");
-		cost_label = ((Transform)shop_window.transform.Find("cost")).guiText;
-		money_tupe_ico = ((Transform)shop_window.transform.Find("money_ico")).guiTexture;
-		bay_button = ((Transform)shop_window.transform.Find("bay_button")).guiTexture;
-		purcased_texture = ((Transform)shop_window.transform.Find("purchased")).guiTexture;
+		cost_label = shop_window.transform.Find("cost").guiText;
+		money_tupe_ico = shop_window.transform.Find("money_ico").guiTexture;
+		bay_button = shop_window.transform.Find("bay_button").guiTexture;
+		purcased_texture = shop_window.transform.Find("purchased").guiTexture;
 		weapon_slot_window = shop_window.transform.Find("window_weapon_slot");
-		weapon_slot_1 = ((Transform)weapon_slot_window.Find("slot_1")).guiTexture;
-		weapon_slot_2 = ((Transform)weapon_slot_window.Find("slot_2")).guiTexture;
-		weapon_slot_3 = ((Transform)weapon_slot_window.Find("slot_3")).guiTexture;
+		weapon_slot_1 = weapon_slot_window.Find("slot_1").guiTexture;
+		weapon_slot_2 = weapon_slot_window.Find("slot_2").guiTexture;
+		weapon_slot_3 = weapon_slot_window.Find("slot_3").guiTexture;
 		window_weapon_bay = shop_window.transform.Find("window_weapon_bay");
-		window_weapon_equpe = ((Transform)window_weapon_bay.Find("equpe")).guiTexture;
-		window_weapon_ok = ((Transform)window_weapon_bay.Find("ok")).guiTexture;
-		window_weapon_screen = ((Transform)window_weapon_bay.Find("weapon_screen")).guiTexture;
-		button_shop_weapons = ((Transform)shop_window.transform.Find("weapons_button")).guiTexture;
-		button_shop_powerups = ((Transform)shop_window.transform.Find("powerups_button")).guiTexture;
-		button_shop_money = ((Transform)shop_window.transform.Find("money_button")).guiTexture;
-		button_shop_map = ((Transform)shop_window.transform.Find("map_button")).guiTexture;
+		window_weapon_equpe = window_weapon_bay.Find("equpe").guiTexture;
+		window_weapon_ok = window_weapon_bay.Find("ok").guiTexture;
+		window_weapon_screen = window_weapon_bay.Find("weapon_screen").guiTexture;
+		button_shop_weapons = shop_window.transform.Find("weapons_button").guiTexture;
+		button_shop_powerups = shop_window.transform.Find("powerups_button").guiTexture;
+		button_shop_money = shop_window.transform.Find("money_button").guiTexture;
+		button_shop_map = shop_window.transform.Find("map_button").guiTexture;
 		wait_connect_window = shop_window.transform.Find("window_wait_connect");
-		wait_connect_close = ((Transform)wait_connect_window.Find("close_button")).guiTexture;
+		wait_connect_close = wait_connect_window.Find("close_button").guiTexture;
 		gift_window = shop_window.transform.Find("window_gift");
-		get_gift_button = ((Transform)gift_window.Find("getit_button")).guiTexture;
+		get_gift_button = gift_window.Find("getit_button").guiTexture;
 		dialog_persone_gui = gui_all.transform.Find("dialog_main");
-		dialog_text = ((Transform)dialog_persone_gui.Find("dialog_text")).guiTexture;
-		dialog_ok_button = ((Transform)dialog_persone_gui.Find("dialog_ok_button")).guiTexture;
-		dialoge_persone = ((Transform)dialog_persone_gui.Find("dialog_persone")).guiTexture;
+		dialog_text = dialog_persone_gui.Find("dialog_text").guiTexture;
+		dialog_ok_button = dialog_persone_gui.Find("dialog_ok_button").guiTexture;
+		dialoge_persone = dialog_persone_gui.Find("dialog_persone").guiTexture;
 		rate_window = gui_all.transform.Find("window_rate_game");
-		yes_rate_button = ((Transform)rate_window.transform.Find("yes_rate")).guiTexture;
-		no_rete_button = ((Transform)rate_window.transform.Find("no_rate")).guiTexture;
-		close_rete_button = ((Transform)rate_window.transform.Find("close_button")).guiTexture;
+		yes_rate_button = rate_window.transform.Find("yes_rate").guiTexture;
+		no_rete_button = rate_window.transform.Find("no_rate").guiTexture;
+		close_rete_button = rate_window.transform.Find("close_button").guiTexture;
 		exit_window = gui_all.transform.Find("window_exit_game");
-		yes_exit_button = ((Transform)exit_window.transform.Find("yes_exit")).guiTexture;
-		no_exit_button = ((Transform)exit_window.transform.Find("no_exit")).guiTexture;
-		close_exit_button = ((Transform)exit_window.transform.Find("close_button")).guiTexture;
+		yes_exit_button = exit_window.transform.Find("yes_exit").guiTexture;
+		no_exit_button = exit_window.transform.Find("no_exit").guiTexture;
+		close_exit_button = exit_window.transform.Find("close_button").guiTexture;
 		offer_window = gui_all.transform.Find("window_get_free");
-		offer_title = ((Transform)offer_window.transform.Find("title")).guiTexture;
-		yes_offer_button = ((Transform)offer_window.transform.Find("yes")).guiTexture;
-		no_offer_button = ((Transform)offer_window.transform.Find("no")).guiTexture;
-		close_offer_button = ((Transform)offer_window.transform.Find("close_button")).guiTexture;
+		offer_title = offer_window.transform.Find("title").guiTexture;
+		yes_offer_button = offer_window.transform.Find("yes").guiTexture;
+		no_offer_button = offer_window.transform.Find("no").guiTexture;
+		close_offer_button = offer_window.transform.Find("close_button").guiTexture;
 		percs_root = shop_window.transform.Find("percs");
 		money_root = shop_window.transform.Find("money");
-		g_nums = ((Transform)gui_all.transform.Find("G_nums")).guiText;
-		g_pluse = ((Transform)gui_all.transform.Find("G+")).guiTexture;
-		baks_nums = ((Transform)gui_all.transform.Find("$_nums")).guiText;
-		baks_pluse = ((Transform)gui_all.transform.Find("$+")).guiTexture;
-		share_button = ((Transform)gui_all.transform.Find("share")).guiTexture;
+		g_nums = gui_all.transform.Find("G_nums").guiText;
+		g_pluse = gui_all.transform.Find("G+").guiTexture;
+		baks_nums = gui_all.transform.Find("$_nums").guiText;
+		baks_pluse = gui_all.transform.Find("$+").guiTexture;
+		share_button = gui_all.transform.Find("share").guiTexture;
 		if (PlayerPrefs.HasKey( "Episode" ))
 		{
 			cur_episode = PlayerPrefs.GetInt( "Episode" );
@@ -1573,7 +1573,7 @@ public class menu_map : MonoBehaviour {
 					}
 					if (rayhit.collider != null)
 					{
-						if (((GameObject)rayhit.collider.gameObject).name == "mission")
+						if (rayhit.collider.gameObject.name == "mission")
 						{
 							Vector3 camPos = cam.transform.position;
 							camPos.x = rayhit.point.x;
@@ -1607,7 +1607,7 @@ public class menu_map : MonoBehaviour {
 							}
 							rayhit.collider.gameObject.SendMessage( "OpenState", mission_window, SendMessageOptions.DontRequireReceiver);
 						}
-						if (((GameObject)rayhit.collider.gameObject).name == "$")
+						if (rayhit.collider.gameObject.name == "$")
 						{
 							rayhit.collider.gameObject.SendMessage( "GetMoney", cam.ScreenToWorldPoint( new Vector3( baks_nums.pixelOffset.x + Screen.width/2, baks_nums.pixelOffset.y + Screen.height/2, 19 ) ), SendMessageOptions.DontRequireReceiver);
 						}
@@ -1733,16 +1733,16 @@ public class menu_map : MonoBehaviour {
 	
 	
 	public virtual void ShopConected (  )  {
-		prices[1] = ((string)PlayerPrefs.GetString( "price1" ));
-		prices[2] = ((string)PlayerPrefs.GetString( "price2" ));
-		prices[3] = ((string)PlayerPrefs.GetString( "price3" ));
-		prices[4] = ((string)PlayerPrefs.GetString( "price4" ));
-		prices[5] = ((string)PlayerPrefs.GetString( "price5" ));
-		prices[6] = ((string)PlayerPrefs.GetString( "price6" ));
-		prices[7] = ((string)PlayerPrefs.GetString( "price7" ));
-		prices[8] = ((string)PlayerPrefs.GetString( "price8" ));
-		prices[9] = ((string)PlayerPrefs.GetString( "price9" ));
-		prices[10] = ((string)PlayerPrefs.GetString( "price10" ));
+		prices[1] = PlayerPrefs.GetString( "price1" );
+		prices[2] = PlayerPrefs.GetString( "price2" );
+		prices[3] = PlayerPrefs.GetString( "price3" );
+		prices[4] = PlayerPrefs.GetString( "price4" );
+		prices[5] = PlayerPrefs.GetString( "price5" );
+		prices[6] = PlayerPrefs.GetString( "price6" );
+		prices[7] = PlayerPrefs.GetString( "price7" );
+		prices[8] = PlayerPrefs.GetString( "price8" );
+		prices[9] = PlayerPrefs.GetString( "price9" );
+		prices[10] = PlayerPrefs.GetString( "price10" );
 		StartCoroutine( "OpenMoneyShop" );
 	}
 	
