@@ -23,9 +23,9 @@ public class target : MonoBehaviour
 		int t = 0;
 		while (t < 45)
 		{
-			var vector2 = transform.parent.eulerAngles;
-			vector2.z = vector2.z - 2;
-			transform.parent.eulerAngles = vector2;
+			var angles = transform.parent.eulerAngles;
+			angles.z = angles.z - 2;
+			transform.parent.eulerAngles = angles;
 			yield return new WaitForSeconds(0.01f);
 			t++;
 		}
