@@ -3,7 +3,7 @@ using System;
 
 public class Gpluse : MonoBehaviour {
 	
-	private AN_PlusButton b;
+	private AN_PlusButton plus_button;
 	private string PlusUrl = "market://details?id=com.ixvitor.caniballs";
 	
 	void Start () {
@@ -12,21 +12,21 @@ public class Gpluse : MonoBehaviour {
 	
 	private  void CreateG()
 	{		
-		b = new AN_PlusButton(PlusUrl, AN_PlusBtnSize.SIZE_SMALL, AN_PlusBtnAnnotation.ANNOTATION_INLINE);
+		plus_button = new AN_PlusButton(PlusUrl, AN_PlusBtnSize.SIZE_SMALL, AN_PlusBtnAnnotation.ANNOTATION_INLINE);
 		
 		//set specified gravity      
-		b.SetGravity(TextAnchor.LowerCenter);
-		b.ButtonClicked += new Action(ButtonClicked);
+		plus_button.SetGravity(TextAnchor.LowerCenter);
+		plus_button.ButtonClicked += new Action(ButtonClicked);
 	}
 	
 	private void HideButtons()	 
 	{
-		b.Hide();
+		plus_button.Hide();
 	}
 	
 	
 	private void ShoweButtons() {
-		b.Show ();
+		plus_button.Show ();
 	}
 	
 	void ButtonClicked () {
